@@ -1,0 +1,187 @@
+using UnityEngine;
+
+/// <summary>
+/// Replay camera that jumps to the camera spot nearest the bike. It turns itself off outside replay
+/// mode.
+/// </summary>
+public class CamReplay : MonoBehaviour 
+{
+	public VarBufferScr bfcar1;
+	public GameObject CamPlaces2;
+	public GameObject Car;
+	public GameObject Car1;
+	public GameObject Car2;
+	
+	public GameObject RHInput;
+	
+	private Transform CamTarget;
+	private Transform[] CamPlaces;
+	private Transform[] CamPlacesLocator;
+	
+	public Transform cameraR;
+	public Transform Bike1;
+	
+	private int tt =0;
+	
+	public float MinDistance = 150000;
+	public bool walkIsSet = false;
+	// Use this for initialization
+	void Start () {
+	
+	
+	if(bfcar1.ReplayMode)
+	{
+	
+		gameObject.SetActive(true);
+		Car.SetActive(false);
+		Car1.SetActive(false);
+		Car2.SetActive(false);
+		RHInput.SetActive(false);
+		
+		
+		// Each BoxCollider under CamPlaces2 is one spot. Its child named Box gives the view, or
+		// else the collider itself.
+		var cplaces = CamPlaces2.GetComponentsInChildren<BoxCollider>(true);
+				
+				CamPlaces=new Transform[cplaces.Length];
+				CamPlacesLocator=new Transform[cplaces.Length];
+				
+			for (var ii=0; ii<cplaces.Length; ii++){
+			
+				
+				CamPlacesLocator[ii]=cplaces[ii].GetComponent<Transform>().transform;
+			
+				var cplaces3 = cplaces[ii].GetComponentsInChildren<Transform>();
+				foreach(Transform cplaces4 in cplaces3){
+					if(cplaces4.name == "Box"){
+						CamPlaces[ii]=cplaces4;
+						}
+					}
+					
+				if(!CamPlaces[ii])
+					{
+						CamPlaces[ii]=cplaces[ii].GetComponent<Transform>().transform;
+						
+					}
+				
+				
+			}
+				
+			
+			// Spot markers stay hidden unless ShowCameras or UpdateCam turns them on.
+			var cplaces4a = gameObject.GetComponentsInChildren<Renderer>(true); // include inactive objects
+				 
+            foreach(Renderer cplaces5 in cplaces4a)
+            {
+                cplaces5.renderer.enabled = false;
+            }
+				
+			
+				
+				
+			CamPlaces2.SetActive(false);
+				}
+			else {
+				gameObject.SetActive(false);
+			}
+			
+		// These prefs are read even when not in replay mode.
+		if(PlayerPrefs.GetInt("ShowCameras") == 1){
+    				ShowCameras();
+    	}	
+    	
+    	if(PlayerPrefs.GetInt("save_cam_num") ==1){
+    				tt =PlayerPrefs.GetInt("Cam_Num",tt); 
+    	}			
+    	
+		
+	}
+	
+	void Update()
+	{
+		if(Input.GetKeyDown(KeyCode.RightArrow)) {tt++;PlayerPrefs.SetInt("Cam_Num",tt); }
+		if(Input.GetKeyDown(KeyCode.LeftArrow)) {tt--;PlayerPrefs.SetInt("Cam_Num",tt);}
+		// The arrow keys wrap the index, so going left from 0 lands on the last spot.
+		if(tt<0) {tt=CamPlaces.Length-1;}
+		if(tt>CamPlaces.Length-1) {tt=0;}		
+		tt = Mathf.Clamp(tt,0,CamPlaces.Length-1);
+	}
+	
+	
+	void FixedUpdate() {
+				
+		tt = Mathf.Clamp(tt,0,CamPlaces.Length-1);
+		
+		
+		cameraR.transform.rotation = Quaternion.Slerp(cameraR.transform.rotation, CamPlaces[tt].transform.rotation, (float)(Time.deltaTime*55.0f));
+		// The camera sits 5 units above the chosen spot.
+		cameraR.position = new Vector3(CamPlaces[tt].position.x, CamPlaces[tt].position.y+5, CamPlaces[tt].position.z);
+		
+	}
+	
+ public void UpdateCam() 
+	{
+	
+	
+	// walkIsSet makes the marker reveal happen only once.
+	if(bfcar1.walk && !walkIsSet)
+	{
+	
+	if(bfcar1.FilmDirector==1)
+	{
+	
+    var cplaces4a = gameObject.GetComponentsInChildren<Renderer>(true); // include inactive objects
+				 
+            foreach(Renderer cplaces5 in cplaces4a)
+            {
+                cplaces5.renderer.enabled = true;
+            }
+            
+            
+     }
+     
+ 	walkIsSet=true;
+ 	}
+	
+	
+	cameraR.position = new Vector3(CamPlaces[tt].position.x, CamPlaces[tt].position.y+5, CamPlaces[tt].position.z);
+	
+
+	if(bfcar1.ReplayMode){
+	
+	
+	 		// Reset before each search so the nearest spot is found again. A spot 150000 or more
+	 		// away is never picked.
+	 		MinDistance =150000; 	
+	        for (int k1=0; k1<CamPlaces.Length; k1++) {
+				if (Vector3.Distance(CamPlacesLocator[k1].position,Bike1.position) < MinDistance){
+					MinDistance = Vector3.Distance(CamPlacesLocator[k1].position,Bike1.position);
+	                bfcar1.ReplayModeCamPlace = k1;
+	                tt = k1;                  
+            }
+        }
+        
+        }
+        
+	}
+	
+	public void ShowCameras() 
+	{
+    var cplaces4a = gameObject.GetComponentsInChildren<Renderer>(true); // include inactive objects
+				 
+            foreach(Renderer cplaces5 in cplaces4a)
+            {
+                cplaces5.renderer.enabled = true;
+            }
+	}
+	
+	public void HideCameras() 
+	{
+    	var cplaces4a = gameObject.GetComponentsInChildren<Renderer>(true); // include inactive objects
+				 
+            foreach(Renderer cplaces5 in cplaces4a)
+            {
+                cplaces5.renderer.enabled = false;
+            }
+	}
+}

@@ -1,0 +1,10 @@
+namespace  Core.Framework {
+
+	/// <summary>
+	/// Playable level selection.
+	/// </summary>
+	public enum Level {
+		Alpine,
+		Kickstarter
+	}
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class PlayButtonAction : ButtonAction {
+
+	public override void Run () {
+
+		// Starts the level through the GeneralManager singleton.
+		GeneralManager.getInstance().playLevel();
+	} 
+}

@@ -1,0 +1,76 @@
+using System;
+using UnityEngine;
+
+using System.Runtime.InteropServices;
+
+public class PluginBridge : MonoBehaviour
+{
+   
+    [DllImport("JNIPlugin")]
+    private static extern IntPtr PrintString();  
+    [DllImport("JNIPlugin")]
+    private static extern int updateGameDataCache(IntPtr cacheData);
+    [DllImport("JNIPlugin")]
+    private static extern int createMain();
+    [DllImport("JNIPlugin")]
+    private static extern int updateMain();
+    [DllImport("JNIPlugin")]
+    private static extern IntPtr updateJson(IntPtr cacheData);
+    [DllImport("JNIPlugin")]
+    private static extern IntPtr PrintString2(IntPtr dataString);
+    [DllImport("JNIPlugin")]
+    private static extern float AddTwoFloats(float f1, float f2);
+
+    [DllImport("JNIPlugin")]
+    static public extern void SetDebugFunction(IntPtr fp);
+
+    // Kept alive so the native side can keep calling it.
+    private static MyDelegate s_callbackDelegate;
+
+    static public int updateMainJNI()
+    {
+        return updateMain();
+    }
+    static public int updateGameDataCacheString(string data)
+    {
+        
+        // StringToHGlobalAnsi allocates unmanaged memory that is not released here.
+        return (updateGameDataCache(Marshal.StringToHGlobalAnsi(data)));
+       
+    }
+    static public string updateJson(string json)
+    {
+       
+        // Returns null if the native call returns a null pointer.
+        return Marshal.PtrToStringAnsi(updateJson(Marshal.StringToHGlobalAnsi(json)));
+    }
+    /// <summary>
+    /// Cdecl must match the native side's calling convention or the stack is corrupted on callback.
+    /// </summary>
+    [UnmanagedFunctionPointerAttribute(CallingConvention.Cdecl)]
+    public delegate void MyDelegate(string str);
+    static void CallBackFunction(string str)
+    {
+        Debug.Log("::CallBack : " + str);
+    }
+    /// <summary>
+    /// Must run before updateMainJNI, since it registers the log callback and then creates the
+    /// native main object.
+    /// </summary>
+    static public void Init()
+    {
+        MyDelegate callback_delegate = new MyDelegate(CallBackFunction);
+        s_callbackDelegate = callback_delegate;
+        // Convert method calling function to IntPtr.
+        IntPtr intptr_delegate =
+        Marshal.GetFunctionPointerForDelegate(callback_delegate);
+        SetDebugFunction(intptr_delegate);
+        createMain();
+
+    }
+
+    void OnApplicationQuit()
+    {
+    }
+
+}

@@ -1,0 +1,47 @@
+using UnityEngine;
+
+public class lookAt : MonoBehaviour {
+
+public Transform target;
+public Camera aaa;
+public double aaafovplus;
+void Start () {
+
+	}
+	
+	
+	void FixedUpdate () {
+	    
+	
+	
+		Quaternion rotation = Quaternion.LookRotation (target.position - transform.position);
+		// The zoom change per physics step uses deltaTime, which inside FixedUpdate equals the
+		// fixed timestep.
+		double koris1=14f*Time.deltaTime;
+			
+			
+			aaa.fieldOfView+=(float)aaafovplus;
+			// Tiny leftover velocities are snapped to zero so the field of view settles.
+			if (aaafovplus>-0.01 && aaafovplus<0.01)
+			{
+			aaafovplus=0;
+			}
+			if (Input.GetAxis("Mouse ScrollWheel")<0&& aaa.fieldOfView<125)
+			{
+			aaafovplus+= koris1;
+			
+			}
+			if (Input.GetAxis("Mouse ScrollWheel")>0&& aaa.fieldOfView>10)
+			{
+			aaafovplus-= koris1;
+			}
+			aaafovplus= Mathf.MoveTowards((float)aaafovplus,0,(float)koris1);
+			aaafovplus= Mathf.Clamp((float)aaafovplus,-2,2);
+			
+			
+			// The final clamp is 10..70, even though scrolling out is allowed up to 125.
+			aaa.fieldOfView= Mathf.Clamp(aaa.fieldOfView,10,70);
+		
+			
+	}
+}
