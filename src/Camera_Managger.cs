@@ -1,30 +1,5 @@
 using UnityEngine;
 
-public enum CameraMode
-{
-	MenuCamera,
-	BikeCamera,
-	ThirdCamera,
-	FunCamera,
-	FlyCamera,
-	FPSCamera
-}
-
-public enum CameraType
-{
-	c_bike,
-	c_OVR_L,
-	c_OVR_R,
-	camera_menu,
-	ThirdCamera,
-	FunCamera,
-	camera_dirt,
-	camera_f,
-	camera_fp,
-	camera_fp2,
-	camera_movie
-}
-
 /// <summary>
 /// Singleton owning all cameras. Setter scripts register cameras and meshes here in their Awake.
 /// </summary>

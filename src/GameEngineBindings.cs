@@ -244,8 +244,7 @@ public class GameEngineBindings : MonoBehaviour {
 	public static bool isBikeConnectionOn()
 	{
 		try{
-			// The path is joined with a backslash.
-			XmlReader xmlReader = XmlReader.Create(Application.dataPath + "\\" + CONFIG_XML_FILENAME);
+			XmlReader xmlReader = XmlReader.Create(Application.dataPath + "/" + CONFIG_XML_FILENAME);
 			XmlDocument doc = new XmlDocument();
 
 			doc.Load (xmlReader);

@@ -419,7 +419,7 @@ public class VarBufferScr : MonoBehaviour {
 	}
 
 	public void StoreBoxes(){
-	
+		(FindObjectOfType(typeof(DynamicObjects)) as DynamicObjects).StoreBoxes();
 	}
 
 	public float DistanceToFps(Transform tr1){
@@ -513,19 +513,27 @@ public class VarBufferScr : MonoBehaviour {
 	//Dynamic objects ON-OFF
 	public void DynamicObjectsON()
 	{
+		DynamicO = true;
+		PlayerPrefs.SetInt("DynamicO", 1);
 	}
 	
 	public void DynamicObjectsOFF()
 	{
+		DynamicO = false;
+		PlayerPrefs.SetInt("DynamicO", 2);
 	}
 
 	//Tutorial ON-OFF
 	public void Tut1ON()
 	{
+		Tut1O = true;
+		PlayerPrefs.SetInt("Tut1", 1);
 	}
 	
 	public void Tut1OFF()
 	{
+		Tut1O = false;
+		PlayerPrefs.SetInt("Tut1", 2);
 	}
 	
 	//PEDAL ON_OFF

@@ -4,7 +4,6 @@ using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.IO;
 using UnityEngine;
-using EasyRoads3Dv3;
 
 /// <summary>
 /// Plain float copy of a Vector3 so a recorded sample can go through BinaryFormatter; TrDataBinder

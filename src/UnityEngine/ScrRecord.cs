@@ -1,6 +1,5 @@
 using System.Runtime.Serialization.Formatters.Binary;
 using UnityEngine;
-using EasyRoads3Dv3;
 
 namespace UnityEngine {
     public class ScrRecord : MonoBehaviour {

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 namespace Shared.Utils
 {
 	/// <summary>
-	/// Per-channel level filter; the message strings are built but no output call follows.
+	/// Per-channel level filter; the messages that pass go to Unity's log.
 	/// </summary>
 	public class Log : MonoBehaviour {
 		private LOGGING_LEVEL defaultLoggingLevel;
@@ -69,16 +69,18 @@ namespace Shared.Utils
 			}
 
 			string final_msg = "FATAL ERROR in " + channel + ": " + msg;
+			Debug.LogError(final_msg);
 		}
 
 		public static void err ( LOGGING_CHANNEL channelID, LOGGING_PRIORITY priority, string msg )
 		{
-			if ( Instance.canLogMessage( channelID, (int)LOGGING_LEVEL.ERROR + (int)priority ) == false )
+			if ( Instance.canLogMessage( channelID, (int)LOGGING_LEVEL.ERROR_HIGH + (int)priority ) == false )
 			{
 				return;
 			}
 			string final_msg = "ERROR " + 
 				System.Enum.GetName (typeof(LOGGING_CHANNEL),channelID) + ": " + msg;
+			Debug.LogError(final_msg);
 		}
 
 		public static void assert ( bool condition, string msg )
@@ -86,23 +88,26 @@ namespace Shared.Utils
 			if ( condition == false )
 			{
 				string final_msg = "ASSERT: " + msg;
+				Debug.LogError(final_msg);
 			}
 		}
 
 		public static void warn ( LOGGING_CHANNEL channelID, LOGGING_PRIORITY priority, string msg )
 		{
-			if ( Instance.canLogMessage( channelID, (int)LOGGING_LEVEL.WARNING + (int)priority ) == false )
+			if ( Instance.canLogMessage( channelID, (int)LOGGING_LEVEL.WARN_HIGH + (int)priority ) == false )
 			{
 				return;
 			}
+			Debug.LogWarning("WARNING " + channelID + ": " + msg);
 		}
 
 		public static void msg ( LOGGING_CHANNEL channelID, LOGGING_PRIORITY priority, string msg )
 		{ 
-			if ( Instance.canLogMessage( channelID, (int)LOGGING_LEVEL.INFO + (int)priority ) == false )
+			if ( Instance.canLogMessage( channelID, (int)LOGGING_LEVEL.LOG_HIGH + (int)priority ) == false )
 			{
 				return;
 			}
+			Debug.Log(channelID + ": " + msg);
 		}
 	}
 }
