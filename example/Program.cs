@@ -7,7 +7,7 @@ using System.Linq;
 using System.Reflection;
 using UnityEngine;
 
-static class Program
+public static class Program
 {
 	static List<GameObject> roots = new List<GameObject>(), made = new List<GameObject>();
 
@@ -17,8 +17,7 @@ static class Program
 		if (data == null) { Console.WriteLine("No Data/config.xml found above this folder; set MTB_DATA to the data folder."); return 1; }
 		Host.SetDataPath(data);
 		Host.SetPrefsPath(Path.Combine(data, "prefs.txt"));
-		Host.RegisterLevel(0, BuildGame);
-		Host.RegisterLevel(1, BuildGame);
+		RegisterLevels();
 		BuildLogo();
 
 		TextReader input = args.Length > 0 ? new StreamReader(args[0]) : Console.In;
@@ -62,6 +61,13 @@ static class Program
 		return 0;
 	}
 
+	// Levels 0 and 1 are both the game level.
+	public static void RegisterLevels()
+	{
+		Host.RegisterLevel(0, BuildGame);
+		Host.RegisterLevel(1, BuildGame);
+	}
+
 	// MTB_DATA, else the first Data folder holding config.xml above the current folder or the program.
 	static string FindData()
 	{
@@ -101,7 +107,8 @@ static class Program
 		return z;
 	}
 
-	// Missing art: every null GUIStyle, texture and audio clip field of the scripts gets a blank placeholder.
+	// Wakes the built level. Missing art first: every null GUIStyle, texture and audio clip field of the
+	// scripts gets a blank placeholder.
 	static void Activate()
 	{
 		foreach (GameObject go in made)
@@ -125,7 +132,7 @@ static class Program
 	}
 
 	// The logo scene: Logo_scene with its two camera rigs, six animated parts, a particle system and its sound.
-	static void BuildLogo()
+	public static void BuildLogo()
 	{
 		var cam = Cam("Camera", null, typeof(AudioListener));
 		var ovr = Obj("OVRCameraController", null, typeof(OVRCameraController));

@@ -33,6 +33,9 @@ namespace UnityEngine
 			Log.Clear();
 			OpenedUrls.Clear();
 			ResetServices();
+			OVRDevice.Reset();
+			SixenseInput.connected.Clear();
+			XInputDotNetPure.GamePad.connected.Clear();
 		}
 
 		static partial void ResetServices();

@@ -162,7 +162,7 @@ namespace UnityEngine
 			foreach (Object o in Object.FindObjectsOfType(typeof(Collider)))
 			{
 				var c = (Collider)o;
-				if (c.enabled && c.gameObject.activeInHierarchy && (c.transform.position - position).sqrMagnitude <= radius * radius)
+				if (c.enabled && (c.transform.position - position).sqrMagnitude <= radius * radius)
 					found.Add(c);
 			}
 			return found.ToArray();
@@ -175,7 +175,7 @@ namespace UnityEngine
 			foreach (Object o in Object.FindObjectsOfType(typeof(Rigidbody)))
 			{
 				var rb = (Rigidbody)o;
-				if (rb.isKinematic || !rb.gameObject.activeInHierarchy) continue;
+				if (rb.isKinematic) continue;
 				Transform t = rb.transform;
 				t.position += rb.velocity * dt;
 				float w = rb.angularVelocity.magnitude;

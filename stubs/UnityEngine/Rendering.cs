@@ -13,7 +13,7 @@ namespace UnityEngine
 			foreach (Object o in FindObjectsOfType(typeof(Camera)))
 			{
 				var c = (Camera)o;
-				if (c.enabled && c.gameObject.activeInHierarchy) yield return c;
+				if (c.enabled) yield return c;
 			}
 		}
 
