@@ -14,17 +14,17 @@ public static class Game
 {
 	public static string DataPath { get; private set; }
 
-	public static void Start(string config = null)
+	public static void Start(string config = null, bool logo = false)
 	{
 		DataPath = Directory.CreateTempSubdirectory("mtb").FullName;
 		Directory.CreateDirectory(Path.Combine(DataPath, "Saves"));
 		File.WriteAllText(Path.Combine(DataPath, "config.xml"),
 			config ?? File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "config.xml")));
-		Restart();
+		Restart(logo);
 	}
 
 	/// <summary>Starts the game again with the same data folder and prefs, as its next run.</summary>
-	public static void Restart()
+	public static void Restart(bool logo = false)
 	{
 		Host.Reset();
 		foreach (Type type in new[] { typeof(Starter).Assembly, typeof(Program).Assembly }.SelectMany(a => a.GetTypes()))
@@ -32,7 +32,8 @@ public static class Game
 		Host.SetDataPath(DataPath);
 		Host.SetPrefsPath(Path.Combine(DataPath, "prefs.txt"));
 		Program.RegisterLevels();
-		Application.LoadLevel(1);
+		if (logo) Program.BuildLogo();
+		else Application.LoadLevel(1);
 		Host.RunFrames(5);
 	}
 

@@ -1,14 +1,64 @@
 using UnityEngine;
 using Xunit;
 
+/// <summary>Jobs 1 (start-up) and 22 (logo intro).</summary>
 public class StartupTests
 {
 	[Fact]
-	public void LevelStartsInTheMenu()
+	public void StartUpHandsTheBikeOnAndOpensTheMenuOnTheSavedTrack()
 	{
 		Game.Start();
-		Assert.NotNull(GeneralManager.getInstance());
-		Assert.True(TimeController.getInstance() != null);
+		PlayerPrefs.SetInt("LAST_SELECTED_TRACK_ID", 2);
+		Game.Restart();
+		Starter starter = Game.Get<Starter>();
+		MenuManager menu = Game.Get<MenuManager>();
+
+		Assert.True(GeneralManager.getInstance() != null && TimeController.getInstance() != null);
+		Assert.Same(starter.mPlayerVechicleGameObject, PlayerManager.msPlayerVechicleGameObject);
+		Assert.Same(starter.mBikePrefab, PlayerManager.getInstance().mBikePrefab);
+		Assert.True(Camera_Menager.getInstance().camera_menu.gameObject.activeSelf);
+		Assert.False(Camera_Menager.getInstance().c_bike.gameObject.activeSelf);
+		Assert.Equal(2, menu.loadLastSelectedTrack());
+		Vector3 menuPosition = menu.mSpawnPointsGameObject.transform.GetChild(2).FindChild("MenuPosition").position;
+		Assert.Equal(menuPosition, menu.mRootMenuObject.transform.position);
+		Game.AssertNoExceptions();
+	}
+
+	[Fact]
+	public void ShowMenuNoHidesTheMenu()
+	{
+		Game.Start("<config><BikeConnection value=\"Off\"/><ShowMenu value=\"No\"/></config>");
+		Assert.Null(Object.FindObjectOfType(typeof(MenuManager)));
+		Game.AssertNoExceptions();
+	}
+
+	[Fact]
+	public void LogoPlaysFadesAndLoadsTheGameLevel()
+	{
+		Game.Start(logo: true);
+		Logo_scene logo = Game.Get<Logo_scene>();
+		Host.RunFrames(200);
+		Assert.True(logo.animLogo[0].isPlaying);
+		Assert.Same(logo.aclips, logo.audio.lastOneShot);
+		Host.RunFrames(200);
+		Assert.Equal(1, Application.loadedLevel);
+		Assert.NotNull(Game.Get<MenuManager>());
+		Game.AssertNoExceptions();
+	}
+
+	[Fact]
+	public void KeySkipsTheLogoOnceItPlays()
+	{
+		Game.Start(logo: true);
+		Host.Press(KeyCode.Space);
+		Host.RunFrames(2);
+		Assert.NotNull(Game.Get<Logo_scene>());
+		Host.Release(KeyCode.Space);
+		Host.RunFrames(200);
+		Host.Press(KeyCode.Space);
+		Host.RunFrames(2);
+		Assert.Null(Object.FindObjectOfType(typeof(Logo_scene)));
+		Assert.NotNull(Game.Get<MenuManager>());
 		Game.AssertNoExceptions();
 	}
 }
