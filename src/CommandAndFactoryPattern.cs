@@ -28,6 +28,8 @@ public class CommandFactory {
 	/// For every command we expect to build, add it here. 
 	/// </summary>
     private static readonly Dictionary<string, CommandBuilder> COMMAND_BUILDERS_MAP = new Dictionary<string, CommandBuilder>() {
+        { "ForceCommand", new ForceCommandBuilder() },
+        { "RotateCommand", new RotateCommandBuilder() },
     };
 
 	/// <summary>

@@ -38,8 +38,9 @@ public static class Game
 	}
 
 	static readonly System.Collections.Generic.Dictionary<FieldInfo, object> firstValues = new System.Collections.Generic.Dictionary<FieldInfo, object>();
+	static readonly System.Collections.Generic.Dictionary<FieldInfo, System.Collections.Hashtable> firstItems = new System.Collections.Generic.Dictionary<FieldInfo, System.Collections.Hashtable>();
 
-	// Statics go back to the values their initialisers gave; a collection is emptied.
+	// Statics go back to the values their initialisers gave; a collection gets back its first items.
 	static void ResetStatics(Type type)
 	{
 		if (type.IsGenericTypeDefinition) return;
@@ -47,14 +48,14 @@ public static class Game
 		foreach (FieldInfo f in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 		{
 			if (f.IsLiteral) continue;
-			if (!firstValues.ContainsKey(f)) firstValues[f] = f.GetValue(null);
+			if (!firstValues.ContainsKey(f) && (firstValues[f] = f.GetValue(null)) is System.Collections.IDictionary d)
+				firstItems[f] = new System.Collections.Hashtable(d);
 			object first = firstValues[f];
-			if (first is System.Collections.ICollection || (first != null && first.GetType().GetMethod("Clear", Type.EmptyTypes) != null && !(first is UnityEngine.Object)))
-			{
-				if (f.GetValue(null) != first && !f.IsInitOnly) f.SetValue(null, first);
-				first.GetType().GetMethod("Clear", Type.EmptyTypes)?.Invoke(first, null);
-			}
-			else if (!f.IsInitOnly) f.SetValue(null, first);
+			if (!f.IsInitOnly) f.SetValue(null, first);
+			if (first is UnityEngine.Object) continue;
+			first?.GetType().GetMethod("Clear", Type.EmptyTypes)?.Invoke(first, null);
+			if (firstItems.TryGetValue(f, out System.Collections.Hashtable items))
+				foreach (System.Collections.DictionaryEntry e in items) ((System.Collections.IDictionary)first).Add(e.Key, e.Value);
 		}
 	}
 
