@@ -36,6 +36,9 @@ namespace UnityEngine
 		class Click { public string text; public int passesLeft = 2; }
 		static readonly List<Click> clicks = new List<Click>();
 		static List<string> texts = new List<string>();
+		// Host.SetSlider: the n-th slider of the next pass returns this value; unused ones are dropped after it.
+		static readonly Dictionary<int, float> slides = new Dictionary<int, float>();
+		static int sliderCount;
 		internal static IReadOnlyList<string> lastTexts = new string[0];
 
 		static GUI() { Reset(); }
@@ -43,15 +46,18 @@ namespace UnityEngine
 		internal static void Reset()
 		{
 			color = Color.white; depth = 0; matrix = Matrix4x4.identity; skin = new GUISkin(); tooltip = "";
-			clicks.Clear(); texts = new List<string>(); lastTexts = new string[0];
+			clicks.Clear(); texts = new List<string>(); lastTexts = new string[0]; slides.Clear();
 		}
 
 		internal static void RequestClick(string text) { clicks.Add(new Click { text = text }); }
-		internal static void BeginPass() { texts = new List<string>(); }
+		internal static void SetSlider(int index, float value) { slides[index] = value; }
+		internal static void BeginPass() { texts = new List<string>(); sliderCount = 0; }
 
 		internal static void EndPass()
 		{
 			lastTexts = texts;
+			foreach (int index in slides.Keys) Debug.Log("slider: no slider " + index);
+			slides.Clear();
 			for (int i = clicks.Count - 1; i >= 0; i--)
 				if (--clicks[i].passesLeft <= 0)
 				{
@@ -84,6 +90,8 @@ namespace UnityEngine
 		public static string TextField(Rect position, string text, int maxLength) { Control(Content(text), false); return text; }
 		public static float HorizontalSlider(Rect position, float value, float leftValue, float rightValue)
 		{
+			float set;
+			if (slides.Remove(sliderCount++, out set)) value = set;
 			return Mathf.Clamp(value, Mathf.Min(leftValue, rightValue), Mathf.Max(leftValue, rightValue));
 		}
 		public static void DrawTexture(Rect position, Texture image) { }

@@ -15,6 +15,8 @@ namespace UnityEngine
 		// Clicks the first button with this text (or tooltip) drawn in the coming OnGUI passes.
 		public static void Click(string text) { GUI.RequestClick(text); }
 		public static IReadOnlyList<string> GuiTexts { get { return GUI.lastTexts; } }
+		// The index-th slider (0 = first drawn) of the next OnGUI pass is dragged to this value.
+		public static void SetSlider(int index, float value) { GUI.SetSlider(index, value); }
 
 		// PlayerPrefs live in this file from now on; what it holds is read on next use.
 		public static void SetPrefsPath(string path) { PlayerPrefs.Open(path); }
