@@ -18,6 +18,7 @@ public static class Program
 		Host.SetDataPath(data);
 		Host.SetPrefsPath(Path.Combine(data, "prefs.txt"));
 		RegisterLevels();
+		rideServer = new ReplayServer(Path.Combine(Path.GetTempPath(), "mtb-ride-server"));   // the rides stay for the next run
 		BuildLogo();
 
 		TextReader input = args.Length > 0 ? new StreamReader(args[0]) : Console.In;
@@ -45,7 +46,24 @@ public static class Program
 						target.SendMessage(w[0] == "enter" ? "OnTriggerEnter" : "OnTriggerExit", zone.GetComponent<Collider>());
 						break;
 					case "push": Need(string.Join(" ", w.Skip(1).Take(w.Length - 4))).GetComponent<Rigidbody>().velocity = new Vector3(Num(w[^3]), Num(w[^2]), Num(w[^1])); break;
-					case "gui": foreach (string t in Host.GuiTexts) Console.WriteLine("gui: " + t); break;
+					case "collide": case "uncollide":   // collide OBJECT [SPEED]: OBJECT lands on the ground (normal up) and stays on it until uncollide
+						var hit = new Collision { contacts = new[] { new ContactPoint { normal = Vector3.up } } };
+						hit.relativeVelocity = hit.impactForceSum = new Vector3(0, w.Length > 2 ? Num(w[2]) : 0, 0);
+						foreach (string m in w[0] == "collide" ? new[] { "OnCollisionEnter", "OnCollisionStay" } : new[] { "OnCollisionExit" }) Need(w[1]).SendMessage(m, hit);
+						break;
+					case "send": Need(w[1]).SendMessage(w[2], w.Length > 3 ? string.Join(" ", w.Skip(3)) : null); break;
+					case "gui":
+						foreach (string t in Host.GuiTexts) Console.WriteLine("gui: " + t);
+						foreach (GUIText t in UnityEngine.Object.FindObjectsOfType(typeof(GUIText))) Console.WriteLine("guitext: " + t.text);
+						break;
+					case "pad": Host.ConnectPad(Enum.Parse<XInputDotNetPure.PlayerIndex>(w[1], true)); break;
+					case "slider": Host.SetSlider(int.Parse(w[1]), Num(w[2])); break;
+					case "hydra":   // hydra HAND BUTTON 0|1: connects that hand's controller and holds or lets go a button
+						var hand = Enum.Parse<SixenseHands>(w[1], true);
+						var pad = SixenseInput.GetController(hand) ?? Host.ConnectHydra(hand);
+						var held = Enum.Parse<SixenseButtons>(w[2], true);
+						pad.Buttons = w[3] == "1" ? pad.Buttons | held : pad.Buttons & ~held;
+						break;
 					default: Console.WriteLine("unknown action: " + line); continue;
 				}
 			}
@@ -150,6 +168,7 @@ public static class Program
 	static Camera_Menager camMan;
 	static GameObject menuItems;
 	static VarBufferScr vb;
+	static ReplayServer rideServer;
 	static DragRigidbody2 drag;
 	static Transform[] spawns;
 	static ScrPlay ghostRider;
@@ -165,8 +184,8 @@ public static class Program
 		camMan = Add<Camera_Menager>(Obj("Camera_Menager"));
 		var vr = Obj("BikeVRCameras", null, typeof(OVRCameraController));
 		camMan.BikeVRCameras = vr;
-		camMan.c_OVR_L = C<Camera>("CameraLeftBikeOVR", vr);
-		camMan.c_OVR_R = C<Camera>("CameraRightBikeOVR", vr);
+		camMan.c_OVR_L = Cam("CameraLeftBikeOVR", vr);   // with a headset this rig is the main camera
+		camMan.c_OVR_R = Cam("CameraRightBikeOVR", vr);
 		Obj("OVR_MENU_DUMMY", null, typeof(Rigidbody));
 		var menuVr = Obj("MenuVRCameras", null, typeof(OVRCameraController));
 		camMan.camera_menu_OVR_L = C<Camera>("CameraLeftMenuOVR", menuVr);
@@ -181,11 +200,13 @@ public static class Program
 		var look3 = Add<MouseLook>(fps);
 		look3.axes = MouseLook.RotationAxes.MouseX;
 		look3.RightToMouse = fps.transform;
+		look3.CLock = true;   // locked as VarBufferScr.CLock starts; Tab swaps both
 		var fpsCam = Cam("Camera_fp", fps, typeof(DragRigidbody2));
 		Setter(fpsCam, CameraType.camera_fp);
 		var look4 = Add<MouseLook>(fpsCam.gameObject);
 		look4.axes = MouseLook.RotationAxes.MouseY;
 		look4.RightToMouse = fps.transform;
+		look4.CLock = true;
 		drag = fpsCam.GetComponent<DragRigidbody2>();
 
 		// Tracks: eight spawn points on two terrains, each with the menu's and its camera's place.
@@ -207,6 +228,7 @@ public static class Program
 		// Menu: MenuManager moves the whole menu to a track's MenuPosition; its items hide on play.
 		var menu = Obj("Menu");
 		var mm = Add<MenuManager>(menu);
+		var autoStart = Add<AutoStart>(menu);   // updates before the buttons: a flag a button sets waits for the next level
 		menuItems = Obj("MenuItems", menu);
 		var main = Obj("MainMenu", menuItems);
 		var settings = Obj("SettingsMenu", menuItems);
@@ -251,7 +273,7 @@ public static class Program
 		Button<SelectSpawnButtonAction>("SelectSpawn", settings, "START AT " + names[2]).SpawnPositionNum = 2;
 		var noOculus = Button<NoOculusAction>("NoOculus", settings, "");
 		noOculus.text = noOculus.GetComponent<TextMesh>();
-		Add<AutoStart>(menu).onAction = play;
+		autoStart.onAction = play;
 		Add<DriftingMenuBehaviour>(menu).MenuCamera = menuCam;
 
 		// Ghost riders: GHOST_RIDER plays the player's last ride, Ghost1..4 the downloaded rivals.
@@ -305,7 +327,7 @@ public static class Program
 		Setter(movie, CameraType.camera_movie);
 		camReplay.cameraR = movie.transform;
 		camReplay.CamPlaces2 = Obj("CamPlaces", replay);
-		for (int i = 0; i < 3; i++) Obj("Box", At(Obj("Spot" + i, camReplay.CamPlaces2, typeof(BoxCollider), typeof(MeshRenderer)), i * 400, 20, 0));
+		for (int i = 0; i < 3; i++) At(Obj("Box", At(Obj("Spot" + i, camReplay.CamPlaces2, typeof(BoxCollider), typeof(MeshRenderer)), i * 400, 20, 0)), 0, 0, 0);
 		camReplay.bfcar1 = vb;
 		camReplay.Car = bike.biker;
 		camReplay.Car1 = bike.bc.frameBox;
@@ -335,8 +357,10 @@ public static class Program
 		vb.Helmet1 = bike.helmet;
 		vb.HelmetCamera = bike.bc.MainCamera;
 
-		// Ride sharing. Ride server: point MultiLoader's server setting at the local stand-in here once it has one.
-		Add<MultiLoader>(Obj("MultiLoader")).ScrRecord1_Obj = bike.bc.ScriptRecord.gameObject;
+		// Ride sharing, with the server setting pointed at the local stand-in the program started.
+		vb.multiLoader = Add<MultiLoader>(Obj("MultiLoader"));
+		vb.multiLoader.ScrRecord1_Obj = bike.bc.ScriptRecord.gameObject;
+		if (rideServer != null) vb.multiLoader.ServerUrl = rideServer.Url;
 
 		Add<DebugScreen>(Obj("DebugScreen"));
 		var counter = Add<FPS_COUNTER>(Obj("FPS_COUNTER", null, typeof(GUIText)));
@@ -365,7 +389,7 @@ public static class Program
 		score.score_divider = 1;
 		score.score_multiplier1 = 2;
 		score.score_secret = 1;
-		Zone<FinalTrig>("FinishLine", 100);
+		Zone<FinalTrig>("FinishLine", 100).bfcar1 = vb;
 		Zone<Wingsuit>("WingsuitZone", 150).bodyIs1 = bike.bc.BikeBodyPhx;
 		Zone<WARNING>("WarningZone", 200);
 		for (int i = 1; i <= 3; i++) Zone<BoxCollider>("Area" + i + "Zone", 250 + i).tag = "Area" + i;

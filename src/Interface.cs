@@ -345,10 +345,12 @@ public class Interface : MonoBehaviour {
 
            if (GUILayout.Button(new GUIContent("","Vote for Player "+(i+1).ToString()),GUIStyle1,new GUILayoutOption[]{
                  GUILayout.Width(75),GUILayout.Height(75)})){          
+                   bfcar1.multiLoader.vote1=i+1; bfcar1.multiLoader.UploadVote();
                    }
 
             if (GUILayout.Button(new GUIContent("","Player "+(i+1).ToString()+" is INSANE!"),GUIStyle3,new GUILayoutOption[]{
                  GUILayout.Width(75),GUILayout.Height(75)})){
+                   bfcar1.multiLoader.vote1=i+1; bfcar1.multiLoader.UploadInsane();
                    }
            GUILayout.EndHorizontal(); 
             }

@@ -31,6 +31,7 @@ public class MultiLoader : MonoBehaviour
     private int IndexIsGenerated = 0;
 
     public string playerIndex = "newIndex"; 
+	public string ServerUrl = "http://replays.example";
 
 	public float votes_left = 0;
 	public float insane_left = 0;
@@ -160,33 +161,33 @@ public class MultiLoader : MonoBehaviour
 	
     void StartUpload()
     {
-
+		StartCoroutine(UploadLevel());
     }
 	void StartDownload()
 	{
-
+		StartCoroutine(DownloadLevel());
 	}
 	void InsaneDownload()
 	{
-
+		StartCoroutine(DownloadInsane());
 	}
     void StartDownloadBest()
     {
-
+		StartCoroutine(DownloadBest());
     }
 
 public void UploadVote()
 	{
-
+		StartCoroutine(UploadVoteE());
 	}
 	public void UploadInsane()
 	{
-
+		StartCoroutine(UploadInsaneE());
 	}
 
 	public void Delete()
 	{ 
-
+		StartCoroutine(DeleteNewPlayers());
 	}
 
 
@@ -223,7 +224,7 @@ public void UploadVote()
 		var headers1 = form1.headers;
 		byte[] rawData1 = form1.data;
 		headers1["Authorization"] = "Basic " + System.Convert.ToBase64String(System.Text.Encoding.ASCII.GetBytes("USERNAME:PASSWORD"));
-		WWW w1 = new WWW("http://replays.example/unity/GETreplays.php", rawData1, headers1);
+		WWW w1 = new WWW(ServerUrl + "/unity/GETreplays.php", rawData1, headers1);
 	    yield return w1;
 		// The reply is split on single spaces, so a name that contains a space would shift every
 		// field after it.
@@ -280,7 +281,7 @@ public void UploadVote()
 			if (replays_path.Length > (i * 4) + 6 + 1) 
 			{ 
 				myText = "Please, wait "+(3 - i)+" seconds...";
-				string download_replay_url = "http://replays.example/replays/" + replays_path [i * 4 + 6];
+				string download_replay_url = ServerUrl + "/replays/" + replays_path [i * 4 + 6];
 				WWWForm form = new WWWForm ();
 				form.AddField ("name", "value");
 				var headers = form.headers;
@@ -317,7 +318,7 @@ public void UploadVote()
 		var headers1 = form1.headers;
 		byte[] rawData1 = form1.data;
 		headers1["Authorization"] = "Basic " + System.Convert.ToBase64String(System.Text.Encoding.ASCII.GetBytes("USERNAME:PASSWORD"));
-		WWW w1 = new WWW("http://replays.example/unity/GETreplaysInsane.php", rawData1, headers1);
+		WWW w1 = new WWW(ServerUrl + "/unity/GETreplaysInsane.php", rawData1, headers1);
 		yield return w1;
 		string [] replays_path = w1.text.Split ( new Char [] {' '});
 
@@ -367,7 +368,7 @@ public void UploadVote()
 			if (replays_path.Length > (i * 4) + 6 + 1) { 
 				myText = "Please, wait "+(3 - i)+" seconds...";
 
-				string download_replay_url = "http://replays.example/replays/" + replays_path [i * 4 + 6];
+				string download_replay_url = ServerUrl + "/replays/" + replays_path [i * 4 + 6];
 
 				WWWForm form = new WWWForm ();
 				form.AddField ("name", "value");
@@ -399,7 +400,7 @@ public void UploadVote()
         var headers1 = form1.headers;
         byte[] rawData1 = form1.data;
         headers1["Authorization"] = "Basic " + System.Convert.ToBase64String(System.Text.Encoding.ASCII.GetBytes("USERNAME:PASSWORD"));
-        WWW w1 = new WWW("http://replays.example/unity/GETreplaysBest.php", rawData1, headers1);
+        WWW w1 = new WWW(ServerUrl + "/unity/GETreplaysBest.php", rawData1, headers1);
         yield return w1;
         string[] replays_path = w1.text.Split(new Char[] { ' ' });
 
@@ -448,7 +449,7 @@ public void UploadVote()
 		for (int i = 0; i <= 3; i++) {
 			if (replays_path.Length > (i * 4) + 6 + 1) {
 				myText = "Please, wait "+(3 - i)+" seconds...";
-				string download_replay_url = "http://replays.example/replays/" + replays_path [i * 4 + 6];
+				string download_replay_url = ServerUrl + "/replays/" + replays_path [i * 4 + 6];
 
 				WWWForm form = new WWWForm ();
 				form.AddField ("name", "value");
@@ -484,7 +485,8 @@ public void UploadVote()
 	{
 		
 		string datapath = Application.dataPath + "/Saves/SavedData.dat"; 
-		byte[] levelData = File.ReadAllBytes(datapath);
+		// The first start registers the player before any ride is saved: an empty ride is sent then.
+		byte[] levelData = File.Exists(datapath) ? File.ReadAllBytes(datapath) : new byte[0];
 		
 		string fileName = System.IO.Path.GetRandomFileName();
 		string fileName_add = System.IO.Path.GetRandomFileName();
@@ -517,7 +519,7 @@ public void UploadVote()
         var headers = form.headers;
         byte[] rawData = form.data;
         headers["Authorization"] = "Basic " + System.Convert.ToBase64String(System.Text.Encoding.ASCII.GetBytes("USERNAME:PASSWORD"));
-        WWW w = new WWW("http://replays.example/unity/upload2.php", rawData, headers);
+        WWW w = new WWW(ServerUrl + "/unity/upload2.php", rawData, headers);
         yield return w;
 		myText = "upload complete";
 	}
@@ -541,7 +543,7 @@ public void UploadVote()
             var headers = form.headers;
             byte[] rawData = form.data;
             headers["Authorization"] = "Basic " + System.Convert.ToBase64String(System.Text.Encoding.ASCII.GetBytes("USERNAME:PASSWORD"));
-            WWW w = new WWW("http://replays.example/unity/uploadvote.php", rawData, headers);
+            WWW w = new WWW(ServerUrl + "/unity/uploadvote.php", rawData, headers);
             yield return w;
         }
     }
@@ -563,7 +565,7 @@ public void UploadVote()
 			var headers = form.headers;
 			byte[] rawData = form.data;
 			headers["Authorization"] = "Basic " + System.Convert.ToBase64String(System.Text.Encoding.ASCII.GetBytes("USERNAME:PASSWORD"));
-			WWW w = new WWW("http://replays.example/unity/uploadinsane.php", rawData, headers);
+			WWW w = new WWW(ServerUrl + "/unity/uploadinsane.php", rawData, headers);
 			yield return w;
 		}
 	}
@@ -577,7 +579,7 @@ public void UploadVote()
 		var headers = form.headers;
 		byte[] rawData = form.data;
 		headers["Authorization"] = "Basic " + System.Convert.ToBase64String(System.Text.Encoding.ASCII.GetBytes("USERNAME:PASSWORD"));
-		WWW w = new WWW("http://replays.example/unity/delete_newplayers.php", rawData, headers);
+		WWW w = new WWW(ServerUrl + "/unity/delete_newplayers.php", rawData, headers);
 		yield return w;
 		print(w.text);
 		print(w.error);

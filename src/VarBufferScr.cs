@@ -75,6 +75,7 @@ public class VarBufferScr : MonoBehaviour {
 	public int insane_left;
 	public int SkyWalker; 
 	public int FilmDirector;
+	public MultiLoader multiLoader;
 	public bool bool_test1;
 
 	public float fork_spring1 = 100;
@@ -361,6 +362,8 @@ public class VarBufferScr : MonoBehaviour {
 		// The run timer stops once finishtrig is nonzero.
 		if (finishtrig==0)
 		    timer1=timer1+Time.deltaTime;
+		votes_left=(int)multiLoader.votes_left; insane_left=(int)multiLoader.insane_left; FilmDirector=multiLoader.FilmDirector;
+		multiLoader.DisplayHiscoresExt=DisplayHiscores;
 		
 		ScrRecordController.fork_spring1=fork_spring1;
 		ScrRecordController.fork_damping1=fork_damping1;
