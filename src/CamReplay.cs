@@ -99,6 +99,7 @@ public class CamReplay : MonoBehaviour
 	
 	void Update()
 	{
+		UpdateCam();
 		if(Input.GetKeyDown(KeyCode.RightArrow)) {tt++;PlayerPrefs.SetInt("Cam_Num",tt); }
 		if(Input.GetKeyDown(KeyCode.LeftArrow)) {tt--;PlayerPrefs.SetInt("Cam_Num",tt);}
 		// The arrow keys wrap the index, so going left from 0 lands on the last spot.

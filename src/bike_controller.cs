@@ -263,7 +263,6 @@ public class bike_controller : MonoBehaviour
             if (f_deathTimer > f_deathTimerLimit)
             {
                 f_deathTimer = 0;
-                ScriptRecord.SetCrashpos();
                 ScriptRecord.Dump();
                 ScriptRecord.setDefault();
                 GhostPlay.Start2();

@@ -296,13 +296,13 @@ namespace UnityEngine
                 // Playback starts between samples 0 and 1.
                 numplay1 = 1;
                 loadPref = false;
-                if (state2 != null && state2.RayPos1.Count > 0)
+                if (state2 != null && state2.RayPos1.Count > 1)
                 {
                     Bip1.transform.position = state2.GetPos1(1);
                 }
 
             }
-            if (state2 != null && state2.RayPos1.Count != 0 && (state2.RayPos1.Count > (numplay1 - 1)) && loadPref == false)
+            if (state2 != null && state2.RayPos1.Count != 0 && (state2.RayPos1.Count > numplay1) && loadPref == false)
             {
 
                 if (play1 == true)

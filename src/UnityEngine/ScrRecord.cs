@@ -37,6 +37,7 @@ namespace UnityEngine {
 
         public void setDefault() {
             state1 = new TrData1();
+            numpoints = 0;
             timer2f = 0;
         }
 
