@@ -411,8 +411,8 @@ public static class Program
 		for (int i = 0; i < 3; i++) At(Obj("Cloud" + i, clouds, typeof(MeshRenderer)), i * 100, 400, 0);
 		var cloud = Add<Cloud>(clouds);
 		cloud.a = cloud.b = cloud.c = cloud.d = 1f;
-		var rocks = Add<LOD1>(Obj("Rocks")).gameObject;
-		var trees = Add<LOD2>(Obj("Forest")).gameObject;
+		var rocks = Add<LOD1>(At(Obj("Rocks"), 20, 100, 30)).gameObject;   // beside the first track
+		var trees = Add<LOD2>(At(Obj("Forest"), -20, 100, 30)).gameObject;
 		for (int i = 0; i < 2; i++)
 		{
 			Obj("Rock" + i, rocks, typeof(MeshRenderer), typeof(BoxCollider));

@@ -12,8 +12,7 @@ public class TextButton3D : MonoBehaviour {
 	{
 		if ( other.tag == "Cursor"){
 
-			// Enter and exit scale by the same factor so the size returns, provided each enter is
-			// matched by an exit.
+			// Enter and exit scale by the same factor so the size returns.
 			transform.localScale *= 1.4f;
 			inClickArea= true;
 
@@ -30,6 +29,12 @@ public class TextButton3D : MonoBehaviour {
 			inClickArea = false; 
 			
 		} 
+	}
+
+	// A button hidden with the cursor on it gets no exit message: it lets go of the cursor here.
+	void OnDisable()
+	{
+		if (inClickArea) { transform.localScale /= 1.4f; inClickArea = false; }
 	}
 
 	void OnTriggerStay(Collider other)
