@@ -81,6 +81,7 @@ public class SpownScriptTemp : MonoBehaviour
 				Camera_Menager.getInstance().SetCameraMode(CameraMode.BikeCamera);
 				walk=false;
 			}
+			(FindObjectOfType(typeof(VarBufferScr)) as VarBufferScr).walk = walk;
 		}
 
 		if (Input.GetKeyDown (KeyCode.U)) 

@@ -117,16 +117,23 @@ public class SettingsTests
 	public void StoredBoxesComeBackUntilReset()
 	{
 		Game.Start();
-		Game.Get<VarBufferScr>().walk = true;   // no script of the project sets it (walking mode's G does not)
+		Walk();
 		Game.Find("Box0").transform.position = new Vector3(7, 1, 31);
 		Click("StoreObjects");
 		Game.Restart();
 		Assert.Equal(new Vector3(7, 1, 31), Game.Find("Box0").transform.position);
-		Game.Get<VarBufferScr>().walk = true;
+		Walk();
 		Click("ResetObjects");
 		Game.Restart();
 		Assert.Equal(new Vector3(5, 0, 30), Game.Find("Box0").transform.position);
 		Game.AssertNoExceptions();
+	}
+
+	static void Walk()
+	{
+		Host.Press(KeyCode.G);
+		Host.RunFrames(1);
+		Host.Release(KeyCode.G);
 	}
 
 	[Fact]
