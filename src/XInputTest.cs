@@ -32,5 +32,6 @@ public class XInputTest : MonoBehaviour
 					}
 				}
 			}
+			prevState = GamePad.GetState(playerIndex);
 		}
 }

@@ -94,6 +94,8 @@ namespace UnityEngine
 			}
 			foreach (var pair in map)
 				if (pair.Key is Component && !(pair.Key is Transform)) CopyFields(pair.Key, pair.Value, map);
+			foreach (Object c in map.Values)
+				if (c is ParticleSystem ps && ps.playOnAwake) ps.Play();   // a copy plays from its own waking, not the original's
 			PlayerLoop.Instantiated(root);
 			return map[original];
 		}
