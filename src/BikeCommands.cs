@@ -43,8 +43,6 @@ public class RotateCommand : Command {
 
 public class RotateCommandBuilder : CommandBuilder {
 	public override Command BuildCommand(IDictionary commandData) {
-		// The euler string is bracketed like "(0,0,0)".
-		string[] vals = Convert.ToString(commandData["euler"]).Trim('(', ')').Split(',');
-		return new RotateCommand(new Vector3(float.Parse(vals[0]), float.Parse(vals[1]), float.Parse(vals[2])));
+		return new RotateCommand(GameEngineBindings.ParseVector3FromJavaString(Convert.ToString(commandData["euler"])));
 	}
 }

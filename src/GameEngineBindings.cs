@@ -495,7 +495,7 @@ public class GameEngineBindings : MonoBehaviour {
 	//-----------------------------
 	
 	// Takes a raw string such as "(10.0,0.0,-15)" and converts it into a vec3
-	private Vector3 ParseVector3FromJavaString(string vec3String){
+	public static Vector3 ParseVector3FromJavaString(string vec3String){
 		try {
 			// Drops the first and last character, so the input must be bracketed like "(1,2,3)".
 			vec3String = vec3String.Substring(1, vec3String.Length-2); // remove brackets
