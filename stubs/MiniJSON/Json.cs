@@ -1,6 +1,5 @@
 // Stand-in for MiniJSON: Json.Deserialize hands on to Newtonsoft.Json and returns lists
 // (List<object>), dictionaries (Dictionary<string, object>) and plain values.
-using System.Collections.Generic;
 using System.Linq;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;

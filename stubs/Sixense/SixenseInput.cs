@@ -22,10 +22,7 @@ public static class SixenseInput
 	}
 }
 
-public class SixenseHandController : MonoBehaviour
-{
-	public SixenseHands Hand;
-}
+public class SixenseHandController : MonoBehaviour { }
 
 namespace UnityEngine
 {

@@ -3,15 +3,12 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public enum WrapMode { Default = 0, Once = 1, Loop = 2, PingPong = 4, ClampForever = 8 }
-
 	public class AnimationClip : Object { }
 
 	public class AnimationState
 	{
 		public string name;
-		public float speed = 1f, time, normalizedTime;
-		public WrapMode wrapMode;
+		public float time;
 	}
 
 	public class Animation : Behaviour
@@ -22,7 +19,6 @@ namespace UnityEngine
 		Dictionary<string, AnimationState> states = new Dictionary<string, AnimationState>();
 
 		public bool isPlaying { get { return playing != null; } }
-		public bool IsPlaying(string name) { return playing == name; }
 
 		public AnimationState this[string name]
 		{
@@ -37,6 +33,5 @@ namespace UnityEngine
 		public bool Play() { return Play(clip != null ? clip.name : ""); }
 		public bool Play(string animation) { playing = animation; this[animation].time = 0f; return true; }
 		public void CrossFade(string animation, float fadeLength = 0.3f) { playing = animation; }
-		public void Stop() { playing = null; }
 	}
 }

@@ -3,13 +3,12 @@ using System;
 
 namespace UnityEngine
 {
-	public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13 }
+	public enum RuntimePlatform { WindowsPlayer = 2, WindowsEditor = 7, Android = 11 }
 
-	public enum LogType { Error, Assert, Warning, Log, Exception }
+	public enum LogType { Error, Warning, Log, Exception }
 
 	public class UnityException : Exception
 	{
-		public UnityException() { }
 		public UnityException(string message) : base(message) { }
 		public UnityException(string message, Exception innerException) : base(message, innerException) { }
 	}
@@ -22,7 +21,6 @@ namespace UnityEngine
 
 		public static string dataPath { get { return Host.s_DataPath; } }
 		public static RuntimePlatform platform { get { return Host.Platform; } }
-		public static bool isEditor { get { return false; } }
 		public static int loadedLevel { get; internal set; }
 
 		public static void RegisterLogCallback(LogCallback handler) { s_LogCallback = handler; }

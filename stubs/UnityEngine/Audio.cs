@@ -4,7 +4,6 @@ namespace UnityEngine
 	public class AudioClip : Object
 	{
 		public float length;
-		public AudioClip() { }
 		public AudioClip(string name, float length) { this.name = name; this.length = length; }
 	}
 
@@ -12,12 +11,11 @@ namespace UnityEngine
 	{
 		public AudioClip clip, lastOneShot;
 		public float volume = 1f, pitch = 1f, time, minDistance = 1f;
-		public bool loop, mute;
+		public bool loop;
 		public bool isPlaying { get; private set; }
 
 		public void Play() { isPlaying = true; }
 		public void Stop() { isPlaying = false; time = 0f; }
-		public void Pause() { isPlaying = false; }
 		public void PlayOneShot(AudioClip clip, float volumeScale = 1f) { lastOneShot = clip; }
 	}
 

@@ -18,7 +18,7 @@ namespace UnityEngine
 
 	public class GUISkin
 	{
-		public GUIStyle box = "box", label = "label", button = "button";
+		public GUIStyle box = "box";
 	}
 
 	public class GUILayoutOption { }

@@ -45,8 +45,6 @@ namespace UnityEngine
 			for (int i = 0; i < n; i++) PlayerLoop.Frame();
 		}
 
-		public static void Step() { PlayerLoop.Frame(); }
-
 		// Application.LoadLevel(n) destroys what DontDestroyOnLoad does not keep, then calls build; the new scripts wake after it returns.
 		public static void RegisterLevel(int n, Action build) { PlayerLoop.Levels[n] = build; }
 

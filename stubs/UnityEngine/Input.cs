@@ -16,35 +16,33 @@ namespace UnityEngine
 		Mouse0, Mouse1, Mouse2, Mouse3, Mouse4, Mouse5, Mouse6
 	}
 
-	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+	public enum TouchPhase { Ended, Canceled }
 
 	public struct Touch
 	{
-		public int fingerId;
-		public Vector2 position, deltaPosition;
+		public Vector2 position;
 		public TouchPhase phase;
 	}
 
 	public static class Input
 	{
-		// Held state plus the edges of the current frame. The host's presses and releases wait in
-		// the pending sets until the next frame begins, so a Down or Up edge lasts exactly one frame.
+		// Held state plus the Down edges of the current frame. The host's presses wait in the
+		// pending set until the next frame begins, so a Down edge lasts exactly one frame.
 		internal class Edges<T>
 		{
-			readonly HashSet<T> held = new HashSet<T>(), down = new HashSet<T>(), up = new HashSet<T>(), nextDown = new HashSet<T>(), nextUp = new HashSet<T>();
+			readonly HashSet<T> held = new HashSet<T>(), down = new HashSet<T>(), nextDown = new HashSet<T>();
 
 			public void Set(T k, bool on)
 			{
 				if (on && held.Add(k)) nextDown.Add(k);
-				else if (!on && held.Remove(k)) nextUp.Add(k);
+				else if (!on) held.Remove(k);
 			}
-			public void Begin() { down.UnionWith(nextDown); up.UnionWith(nextUp); nextDown.Clear(); nextUp.Clear(); }
-			public void End() { down.Clear(); up.Clear(); }
-			public void Clear() { held.Clear(); End(); nextDown.Clear(); nextUp.Clear(); }
+			public void Begin() { down.UnionWith(nextDown); nextDown.Clear(); }
+			public void End() { down.Clear(); }
+			public void Clear() { held.Clear(); End(); nextDown.Clear(); }
 			// A key pressed and released between two frames still counts as held for the frame it went down.
 			public bool Held(T k) { return held.Contains(k) || down.Contains(k); }
 			public bool Down(T k) { return down.Contains(k); }
-			public bool Up(T k) { return up.Contains(k); }
 		}
 
 		internal static readonly Edges<KeyCode> keys = new Edges<KeyCode>();
@@ -61,22 +59,17 @@ namespace UnityEngine
 
 		public static bool GetKey(KeyCode key) { return keys.Held(key); }
 		public static bool GetKeyDown(KeyCode key) { return keys.Down(key); }
-		public static bool GetKeyUp(KeyCode key) { return keys.Up(key); }
 		// "enter" is the keypad Enter in Unity; here the Return key answers to it too.
 		public static bool GetKey(string name) { KeyCode k = Key(name); return keys.Held(k) || k == KeyCode.KeypadEnter && keys.Held(KeyCode.Return); }
 		public static bool GetKeyDown(string name) { KeyCode k = Key(name); return keys.Down(k) || k == KeyCode.KeypadEnter && keys.Down(KeyCode.Return); }
-		public static bool GetKeyUp(string name) { KeyCode k = Key(name); return keys.Up(k) || k == KeyCode.KeypadEnter && keys.Up(KeyCode.Return); }
 
 		public static bool GetMouseButton(int button) { return keys.Held(KeyCode.Mouse0 + button); }
 		public static bool GetMouseButtonDown(int button) { return keys.Down(KeyCode.Mouse0 + button); }
-		public static bool GetMouseButtonUp(int button) { return keys.Up(KeyCode.Mouse0 + button); }
 
 		public static bool GetButton(string name) { return buttons.Held(name); }
 		public static bool GetButtonDown(string name) { return buttons.Down(name); }
-		public static bool GetButtonUp(string name) { return buttons.Up(name); }
 
 		public static float GetAxis(string name) { float v; return axes.TryGetValue(name, out v) ? v : 0f; }
-		public static float GetAxisRaw(string name) { return GetAxis(name); }
 
 		// Unity's key names: "a", "1", "[1]" (keypad), "up", "f1", "left shift", "return", "enter"...
 		internal static KeyCode Key(string name)

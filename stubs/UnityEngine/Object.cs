@@ -19,8 +19,6 @@ namespace UnityEngine
 			set { if (this is Component c) c.gameObject.m_Name = value; else m_Name = value; }
 		}
 
-		public int GetInstanceID() { return m_InstanceID; }
-
 		static bool IsNull(Object o) { return ReferenceEquals(o, null) || o.m_Destroyed; }
 
 		public static bool operator ==(Object a, Object b)
@@ -35,7 +33,6 @@ namespace UnityEngine
 		public override string ToString() { return name + " (" + GetType().FullName + ")"; }
 
 		public static void Destroy(Object obj, float t = 0f) { PlayerLoop.ScheduleDestroy(obj, t); }
-		public static void DestroyImmediate(Object obj) { PlayerLoop.DestroyNow(obj); }
 
 		public static void DontDestroyOnLoad(Object target)
 		{

@@ -13,7 +13,6 @@ namespace UnityEngine
 
 		public bool isPlaying { get { return playing && (loop || Time.time - started < duration); } }
 		public void Play() { playing = true; started = Time.time; }
-		public void Stop() { if (isPlaying) stopped = Time.time; else if (playing) stopped = started + duration; playing = false; }
 
 		// Alive while playing and until the last particle emitted has lived its lifetime.
 		public bool IsAlive()

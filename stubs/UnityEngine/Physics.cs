@@ -9,7 +9,7 @@ namespace UnityEngine
 	{
 		public Vector3 velocity, angularVelocity;
 		public float mass = 1f, drag, angularDrag = 0.05f;
-		public bool isKinematic, useGravity = true, freezeRotation;
+		public bool isKinematic, freezeRotation;
 		public int solverIterationCount = 6;
 
 		// Velocity change a force gives in one fixed step, per ForceMode.
@@ -25,19 +25,17 @@ namespace UnityEngine
 		}
 
 		public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force) { if (!isKinematic) velocity += Change(force, mode); }
-		public void AddForce(float x, float y, float z, ForceMode mode = ForceMode.Force) { AddForce(new Vector3(x, y, z), mode); }
 		public void AddRelativeForce(Vector3 force, ForceMode mode = ForceMode.Force) { AddForce(transform.TransformDirection(force), mode); }
 		public void AddRelativeForce(float x, float y, float z, ForceMode mode = ForceMode.Force) { AddRelativeForce(new Vector3(x, y, z), mode); }
 		// Torque turns into angular velocity with the mass standing in for the inertia tensor.
 		public void AddTorque(Vector3 torque, ForceMode mode = ForceMode.Force) { if (!isKinematic && !freezeRotation) angularVelocity += Change(torque, mode); }
-		public void AddTorque(float x, float y, float z, ForceMode mode = ForceMode.Force) { AddTorque(new Vector3(x, y, z), mode); }
 		public void AddRelativeTorque(Vector3 torque, ForceMode mode = ForceMode.Force) { AddTorque(transform.TransformDirection(torque), mode); }
 		public void AddRelativeTorque(float x, float y, float z, ForceMode mode = ForceMode.Force) { AddRelativeTorque(new Vector3(x, y, z), mode); }
 		public void Sleep() { velocity = Vector3.zero; angularVelocity = Vector3.zero; }
 	}
 
-	public struct JointLimits { public float min, max, minBounce, maxBounce; }
-	public struct SoftJointLimit { public float limit, spring, damper, bounciness; }
+	public struct JointLimits { public float min, max; }
+	public struct SoftJointLimit { public float spring, damper; }
 
 	public class Joint : Component
 	{
@@ -83,8 +81,7 @@ namespace UnityEngine
 
 	public class PhysicMaterial : Object
 	{
-		public float dynamicFriction = 0.6f, staticFriction = 0.6f, bounciness;
-		public PhysicMaterial() { }
+		public float dynamicFriction = 0.6f, staticFriction = 0.6f;
 		public PhysicMaterial(string name) { this.name = name; }
 	}
 
@@ -96,7 +93,6 @@ namespace UnityEngine
 	}
 
 	public class BoxCollider : Collider { }
-	public class SphereCollider : Collider { }
 	public class CapsuleCollider : Collider { }
 	public class MeshCollider : Collider { }
 
@@ -110,16 +106,12 @@ namespace UnityEngine
 	public struct Ray
 	{
 		public Vector3 origin;
-		Vector3 dir;
-		public Ray(Vector3 origin, Vector3 direction) { this.origin = origin; dir = direction.normalized; }
-		public Vector3 direction { get { return dir; } set { dir = value.normalized; } }
-		public Vector3 GetPoint(float distance) { return origin + dir * distance; }
+		public Ray(Vector3 origin, Vector3 direction) { this.origin = origin; }
 	}
 
 	public struct RaycastHit
 	{
-		public Vector3 point, normal;
-		public float distance;
+		public Vector3 point;
 		public Collider collider;
 		public Rigidbody rigidbody { get { return collider != null ? collider.attachedRigidbody : null; } }
 	}
@@ -127,27 +119,16 @@ namespace UnityEngine
 	public struct ContactPoint
 	{
 		public Vector3 point, normal;
-		public Collider thisCollider, otherCollider;
 	}
 
 	// Built by the host and sent with SendMessage("OnCollisionEnter", collision) and the like.
 	public class Collision
 	{
-		public Collider collider;
 		public ContactPoint[] contacts = new ContactPoint[0];
 		public Vector3 relativeVelocity, impactForceSum;
-		public GameObject gameObject { get { return collider != null ? collider.gameObject : null; } }
-		public Transform transform { get { return collider != null ? collider.transform : null; } }
-		public Rigidbody rigidbody { get { return collider != null ? collider.attachedRigidbody : null; } }
 	}
 
-	public class ControllerColliderHit
-	{
-		public Collider collider;
-		public Vector3 point, normal;
-		public GameObject gameObject { get { return collider != null ? collider.gameObject : null; } }
-		public Rigidbody rigidbody { get { return collider != null ? collider.attachedRigidbody : null; } }
-	}
+	public class ControllerColliderHit { }
 
 	public static class Physics
 	{

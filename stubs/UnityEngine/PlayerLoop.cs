@@ -318,11 +318,6 @@ namespace UnityEngine
 			s_Invokes.RemoveAll(e => e.Owner == (object)owner && (method == null || e.Method == method));
 		}
 
-		internal static bool IsInvoking(MonoBehaviour owner, string method)
-		{
-			return s_Invokes.Exists(e => e.Owner == (object)owner && (method == null || e.Method == method));
-		}
-
 		static void RunInvokes()
 		{
 			foreach (InvokeEntry e in s_Invokes.ToArray())

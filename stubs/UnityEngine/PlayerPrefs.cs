@@ -77,8 +77,6 @@ namespace UnityEngine
 		public static int GetInt(string key, int defaultValue = 0) { string v = Get(key, 'i'); return v != null ? int.Parse(v, CultureInfo.InvariantCulture) : defaultValue; }
 		public static float GetFloat(string key, float defaultValue = 0f) { string v = Get(key, 'f'); return v != null ? float.Parse(v, CultureInfo.InvariantCulture) : defaultValue; }
 		public static string GetString(string key, string defaultValue = "") { return Get(key, 's') ?? defaultValue; }
-		public static bool HasKey(string key) { Load(); return values.ContainsKey(key); }
-		public static void DeleteKey(string key) { Load(); if (values.Remove(key)) Save(); }
 		public static void DeleteAll() { Load(); values.Clear(); Save(); }
 	}
 }

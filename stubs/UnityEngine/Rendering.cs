@@ -5,7 +5,7 @@ namespace UnityEngine
 {
 	public class Camera : Behaviour
 	{
-		public float fieldOfView = 60f, nearClipPlane = 0.3f, depth;
+		public float fieldOfView = 60f, nearClipPlane = 0.3f;
 		public Rect rect = new Rect(0f, 0f, 1f, 1f);
 
 		static IEnumerable<Camera> Live()
@@ -44,13 +44,11 @@ namespace UnityEngine
 	public class Light : Behaviour
 	{
 		public float intensity = 1f;
-		public Color color = Color.white;
 	}
 
 	public class LensFlare : Behaviour
 	{
 		public float brightness = 1f;
-		public Color color = Color.white;
 	}
 
 	public class Texture : Object
@@ -70,7 +68,6 @@ namespace UnityEngine
 
 		public Material() { }
 		public Material(Material source) { name = source.name; color = source.color; textures = new Dictionary<string, Texture>(source.textures); }
-		public Texture mainTexture { get { return GetTexture("_MainTex"); } set { SetTexture("_MainTex", value); } }
 		public void SetTexture(string propertyName, Texture texture) { textures[propertyName] = texture; }
 		public Texture GetTexture(string propertyName) { Texture t; return textures.TryGetValue(propertyName, out t) ? t : null; }
 	}
@@ -89,7 +86,6 @@ namespace UnityEngine
 				if (own == null) own = sharedMaterial = sharedMaterial != null ? new Material(sharedMaterial) : new Material();
 				return own;
 			}
-			set { own = sharedMaterial = value; }
 		}
 	}
 

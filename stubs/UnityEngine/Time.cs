@@ -3,18 +3,16 @@ namespace UnityEngine
 {
 	public static class Time
 	{
-		static double s_Time, s_LevelStart, s_Realtime;
-		static float s_DeltaTime, s_UnscaledDeltaTime, s_FixedDeltaTime = 0.02f, s_TimeScale = 1f;
+		static double s_Time, s_LevelStart;
+		static float s_DeltaTime, s_FixedDeltaTime = 0.02f, s_TimeScale = 1f;
 		static int s_FrameCount;
 
 		// Inside FixedUpdate deltaTime is the fixed step, as in Unity.
 		public static float deltaTime { get { return PlayerLoop.InFixedStep ? s_FixedDeltaTime : s_DeltaTime; } }
-		public static float unscaledDeltaTime { get { return s_UnscaledDeltaTime; } }
 		public static float fixedDeltaTime { get { return s_FixedDeltaTime; } set { s_FixedDeltaTime = value; } }
 		public static float timeScale { get { return s_TimeScale; } set { s_TimeScale = value < 0f ? 0f : value; } }
 		public static float time { get { return (float)s_Time; } }
 		public static float timeSinceLevelLoad { get { return (float)(s_Time - s_LevelStart); } }
-		public static float realtimeSinceStartup { get { return (float)s_Realtime; } }
 		public static int frameCount { get { return s_FrameCount; } }
 
 		internal static double timeExact { get { return s_Time; } }
@@ -22,18 +20,16 @@ namespace UnityEngine
 		internal static void BeginFrame(float unscaled)
 		{
 			s_FrameCount++;
-			s_UnscaledDeltaTime = unscaled;
 			s_DeltaTime = unscaled * s_TimeScale;
 			s_Time += s_DeltaTime;
-			s_Realtime += unscaled;
 		}
 
 		internal static void LevelLoaded() { s_LevelStart = s_Time; }
 
 		internal static void Reset()
 		{
-			s_Time = s_LevelStart = s_Realtime = 0;
-			s_DeltaTime = s_UnscaledDeltaTime = 0f;
+			s_Time = s_LevelStart = 0;
+			s_DeltaTime = 0f;
 			s_FixedDeltaTime = 0.02f;
 			s_TimeScale = 1f;
 			s_FrameCount = 0;

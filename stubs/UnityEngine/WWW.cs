@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Net.Http;
 using System.Text;
-using System.Threading;
 using System.Threading.Tasks;
 
 namespace UnityEngine
@@ -60,21 +59,15 @@ namespace UnityEngine
 	}
 
 	// Starts at once and runs in the background; a coroutine yielding it resumes once isDone.
-	public class WWW : IDisposable
+	public class WWW
 	{
 		static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(30) };
-		readonly CancellationTokenSource cancel = new CancellationTokenSource();
 		volatile bool done;
 		byte[] body = new byte[0];
 		string failure;
 
-		public string url { get; private set; }
-
-		public WWW(string url) : this(url, null, null) { }
-		public WWW(string url, WWWForm form) : this(url, form.data, form.headers) { }
 		public WWW(string url, byte[] postData, Dictionary<string, string> headers)
 		{
-			this.url = url;
 			var request = new HttpRequestMessage(postData != null ? HttpMethod.Post : HttpMethod.Get, url);
 			if (postData != null) request.Content = new ByteArrayContent(postData);
 			if (headers != null)
@@ -90,7 +83,7 @@ namespace UnityEngine
 		{
 			try
 			{
-				using (HttpResponseMessage response = await client.SendAsync(request, cancel.Token))
+				using (HttpResponseMessage response = await client.SendAsync(request))
 				{
 					body = await response.Content.ReadAsByteArrayAsync();
 					if (!response.IsSuccessStatusCode) failure = (int)response.StatusCode + " " + response.ReasonPhrase;
@@ -104,10 +97,8 @@ namespace UnityEngine
 		}
 
 		public bool isDone { get { return done; } }
-		public float progress { get { return done ? 1f : 0f; } }
 		public string error { get { return done ? failure : null; } }
 		public byte[] bytes { get { return done ? body : new byte[0]; } }
 		public string text { get { return Encoding.UTF8.GetString(bytes); } }
-		public void Dispose() { cancel.Cancel(); }
 	}
 }
