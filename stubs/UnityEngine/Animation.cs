@@ -14,7 +14,7 @@ namespace UnityEngine
 	public class Animation : Behaviour
 	{
 		public AnimationClip clip;
-		// Name of the clip playing, null when stopped; "" when Play() ran without a clip.
+		// Name of the clip playing, null before any Play; "" when Play() ran without a clip.
 		public string playing;
 		Dictionary<string, AnimationState> states = new Dictionary<string, AnimationState>();
 
