@@ -46,6 +46,7 @@ public static class Program
 						target.SendMessage(w[0] == "enter" ? "OnTriggerEnter" : "OnTriggerExit", zone.GetComponent<Collider>());
 						break;
 					case "push": Need(string.Join(" ", w.Skip(1).Take(w.Length - 4))).GetComponent<Rigidbody>().velocity = new Vector3(Num(w[^3]), Num(w[^2]), Num(w[^1])); break;
+					case "spin": Need(string.Join(" ", w.Skip(1).Take(w.Length - 4))).GetComponent<Rigidbody>().angularVelocity = new Vector3(Num(w[^3]), Num(w[^2]), Num(w[^1])); break;
 					case "collide": case "uncollide":   // collide OBJECT [SPEED]: OBJECT lands on the ground (normal up) and stays on it until uncollide
 						var hit = new Collision { contacts = new[] { new ContactPoint { normal = Vector3.up } } };
 						hit.relativeVelocity = hit.impactForceSum = new Vector3(0, w.Length > 2 ? Num(w[2]) : 0, 0);
@@ -56,6 +57,16 @@ public static class Program
 						foreach (string t in Host.GuiTexts) Console.WriteLine("gui: " + t);
 						foreach (GUIText t in UnityEngine.Object.FindObjectsOfType(typeof(GUIText))) Console.WriteLine("guitext: " + t.text);
 						break;
+					case "show":   // show OBJECT: what the editor's inspector shows, its place and its components' plain values
+						var shown = Need(rest);
+						Console.WriteLine(shown.name + ": position " + shown.transform.position + ", rotation " + shown.transform.rotation.eulerAngles);
+						foreach (Component c in shown.GetComponents<Component>())
+						{
+							var values = c.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance).Where(f => Plain(f.FieldType)).Select(f => f.Name + "=" + f.GetValue(c))
+								.Concat(c.GetType().GetProperties(BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly).Where(p => Plain(p.PropertyType) && p.GetIndexParameters().Length == 0).Select(p => p.Name + "=" + p.GetValue(c)));
+							Console.WriteLine("  " + c.GetType().Name + ": " + string.Join(", ", values));
+						}
+						continue;
 					case "pad": Host.ConnectPad(Enum.Parse<XInputDotNetPure.PlayerIndex>(w[1], true)); break;
 					case "slider": Host.SetSlider(int.Parse(w[1]), Num(w[2])); break;
 					case "hydra":   // hydra HAND BUTTON 0|1: connects that hand's controller and holds or lets go a button
@@ -79,9 +90,11 @@ public static class Program
 		return 0;
 	}
 
-	// Levels 0 and 1 are both the game level.
+	// The project's time settings (a physics step of 0.01 s), applied at start as Unity does; levels 0 and 1
+	// are both the game level.
 	public static void RegisterLevels()
 	{
+		Time.fixedDeltaTime = 0.01f;
 		Host.RegisterLevel(0, BuildGame);
 		Host.RegisterLevel(1, BuildGame);
 	}
@@ -99,6 +112,7 @@ public static class Program
 
 	static KeyCode Key(string s) { return (KeyCode)Enum.Parse(typeof(KeyCode), s, true); }
 	static float Num(string s) { return float.Parse(s, System.Globalization.CultureInfo.InvariantCulture); }
+	static bool Plain(Type t) { return t.IsPrimitive || t == typeof(string) || t == typeof(Vector3) || t == typeof(AudioClip); }
 	static GameObject Need(string name) { return GameObject.Find(name) ?? throw new ArgumentException("no active object " + name); }
 
 	// A scene object: a root stays asleep until Activate, as a loading scene's objects do; a child joins its parent.
@@ -196,7 +210,7 @@ public static class Program
 		Setter(menuCam, CameraType.camera_menu);
 		var fly = Cam("FlyCamera", null, typeof(Animation));
 		Setter(fly, CameraType.camera_fp2);
-		var fps = Off(Obj("FPSController", null, typeof(CharacterController), typeof(AudioSource), typeof(foot_steps)));
+		var fps = Off(Obj("FPSController", null, typeof(CharacterController), typeof(FPSWalker), typeof(AudioSource), typeof(foot_steps)));
 		var look3 = Add<MouseLook>(fps);
 		look3.axes = MouseLook.RotationAxes.MouseX;
 		look3.RightToMouse = fps.transform;
@@ -377,7 +391,7 @@ public static class Program
 
 		var boxes = Obj("Boxes", Obj("DynamicObjects"));
 		Add<DynamicObjects>(boxes.transform.parent.gameObject).Boxes1 = boxes;
-		for (int i = 0; i < 3; i++) At(Obj("Box" + i, boxes, typeof(Rigidbody), typeof(BoxCollider), typeof(AudioSource), typeof(Stone_collision)), 5, i, 30);
+		for (int i = 0; i < 3; i++) At(Obj("Box" + i, boxes, typeof(Rigidbody), typeof(BoxCollider), typeof(AudioSource), typeof(Stone_collision)), 5, 100 + i, 30);   // beside the first track
 
 		// Zones the bike's colliders cross (the host sends their trigger messages).
 		var score = Zone<path_score>("PathScore1", 0);
@@ -482,6 +496,7 @@ public static class Program
 		var body = Obj("BikeBody", bike, typeof(Rigidbody), typeof(AreaDetector), typeof(collision_play), typeof(BoxCollider));
 		body.tag = "Player";
 		var bc = Add<bike_controller>(body);
+		bc.b_immortal = false;
 		bc.BikeBodyPhx = body.GetComponent<Rigidbody>();
 		bc.BikeBodyPhx.mass = 20f;
 		bc.aDetector = body.GetComponent<AreaDetector>();
@@ -497,7 +512,7 @@ public static class Program
 		bc.g_BackWheelBodyPhx = Wheel("BackWheel", body, bc.g_BackSuspensionBodyPhx, bc.g_BackWheelPhxMat);
 		bc.ForkShiftTop = Obj("ForkShiftTop", bc.g_HeadsetPhx.gameObject).transform;
 		bc.ForkShiftBottom = Obj("ForkShiftBottom", bc.g_FrontSuspensionBodyPhx.gameObject).transform;
-		Add<Fake_fork>(Obj("ForkMesh", bc.g_HeadsetPhx.gameObject)).TrueFork = bc.ForkShiftBottom;
+		Add<Fake_fork>(Obj("ForkMesh", bc.g_HeadsetPhx.gameObject)).TrueFork = bc.g_FrontSuspensionBodyPhx.transform;
 		var frame = Add<AvrFrameController>(Obj("SwingArm", body));
 		frame.Wh1 = bc.g_BackWheelBodyPhx.gameObject;
 		frame.Wh2 = bc.g_FrontWheelBodyPhx.gameObject;
@@ -634,8 +649,13 @@ public static class Program
 			squeal.backWheel = wheel == bc.g_BackWheelBodyPhx;
 			squeal.m_audioBank = new[] { new AudioClip("brake", 1f) };
 		}
-		Sound<ForkSound>("ForkKnock", bc.g_FrontSuspensionBodyPhx.gameObject).Wh1 = bc.g_FrontWheelBodyPhx.gameObject;
-		Sound<BackWheelCollision>("BackKnock", bc.g_BackSuspensionBodyPhx.gameObject).Wh1 = bc.g_BackWheelBodyPhx.gameObject;
+		// The knocks sit above their axles, so suspension travel changes their distance to the wheel.
+		var forkKnock = Sound<ForkSound>("ForkKnock", bc.g_FrontSuspensionBodyPhx.gameObject);
+		forkKnock.Wh1 = bc.g_FrontWheelBodyPhx.gameObject;
+		At(forkKnock.gameObject, 0, 1.5f, 0);
+		var backKnock = Sound<BackWheelCollision>("BackKnock", bc.g_BackSuspensionBodyPhx.gameObject);
+		backKnock.Wh1 = bc.g_BackWheelBodyPhx.gameObject;
+		At(backKnock.gameObject, 0, 1.5f, 0);
 		Sound<frontWheelAdd>("StoneHit", bc.g_FrontWheelBodyPhx.gameObject);
 		Sound<minicollision>("Landing", bc.frameBox);
 		return (bike, bc, helmet, biker);

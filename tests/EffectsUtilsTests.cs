@@ -145,6 +145,28 @@ public class EffectsUtilsTests
 	}
 
 	[Fact]
+	public void WalkerStepsSoundOnlyAtWalkingSpeedAndTheCrosshairFindsABox()
+	{
+		Ride();
+		Key(KeyCode.G);
+		GameObject walker = Game.Find("FPSController");
+		AudioSource steps = walker.GetComponent<AudioSource>();
+		walker.GetComponent<FPSWalker>().speed = 7.5f;   // between walking and running: no step
+		Host.SetAxis("Vertical", 1);
+		Host.RunFrames(5);
+		Assert.False(steps.isPlaying);
+		walker.GetComponent<FPSWalker>().speed = 6f;
+		Host.RunFrames(1);
+		Assert.True(steps.isPlaying);
+		Assert.InRange(steps.volume, 0.07f, 0.2f);
+		Assert.False(Game.Get<DragRigidbody2>().OnObject);
+		walker.transform.position = new Vector3(5, 102, 0);   // facing Box2, 30 ahead
+		Host.RunFrames(1);
+		Assert.True(Game.Get<DragRigidbody2>().OnObject);
+		Game.AssertNoExceptions();
+	}
+
+	[Fact]
 	public void ConnectedPadIsFoundOnce()
 	{
 		Game.Start();

@@ -44,14 +44,16 @@ public class GhostReplayTests
 		Ride(new Vector3(0, 0, 10), 30);
 		Key(KeyCode.Return);
 		TrData1 saved = Serialize1.DeXml(Saved);
-		Assert.Equal(3, saved.RayPos1.Count);
-		Assert.True(saved.GetPos1(0).z < saved.GetPos1(1).z && saved.GetPos1(1).z < saved.GetPos1(2).z);
+		Assert.Equal(6, saved.RayPos1.Count);   // 0.6 s of 0.01 s steps, a sample every 0.1 s
+		Assert.True(saved.GetPos1(0).z < saved.GetPos1(1).z && saved.GetPos1(1).z < saved.GetPos1(5).z);
 		ScrPlay ghost = Ghost("GHOST_RIDER");
 		Host.RunFrames(3);
 		float z = ghost.Table2.position.z;
-		Assert.True(z > saved.GetPos1(0).z && z < saved.GetPos1(2).z);
+		Assert.True(z > saved.GetPos1(0).z && z < saved.GetPos1(5).z);
 		Host.RunFrames(20);
-		Assert.Equal(saved.GetPos1(2), ghost.Table2.position);
+		Assert.True(ghost.Table2.position.z < saved.GetPos1(5).z);   // the ghost takes as long as the ride
+		Host.RunFrames(10);
+		Assert.Equal(saved.GetPos1(5), ghost.Table2.position);
 		Assert.False(ghost.crashed1);
 		Game.AssertNoExceptions();
 	}
@@ -99,11 +101,11 @@ public class GhostReplayTests
 		Assert.Equal(0, PlayerPrefs.GetInt("recording"));
 		int before = rec.state1.RayPos1.Count;
 		while (rec.state1.RayPos1.Count == before) Host.RunFrames(1);
-		Rigidbody body = Ride(new Vector3(0, 0, 10), 8);
+		Rigidbody body = Ride(new Vector3(0, 0, 10), 3);   // two 0.01 s steps a frame
 		Assert.Empty(rec.state1.RayPos1);   // the ride starts a new recording
 		Host.RunFrames(1);
-		Assert.InRange(rec.state1.GetPos1(0).z, 1.5f, body.transform.position.z);   // where the bike was this step
-		Host.RunFrames(9);
+		Assert.InRange(rec.state1.GetPos1(0).z, 0.5f, body.transform.position.z);   // where the bike was this step
+		Host.RunFrames(4);
 		Assert.Single(rec.state1.RayPos1);
 		Host.RunFrames(1);
 		Assert.Equal(2, rec.numpoints);
@@ -130,7 +132,6 @@ public class GhostReplayTests
 		Ride(new Vector3(0, 0, 10), 30);
 		int atCrash = Recorder().state1.RayPos1.Count;
 		bike_controller bike = Game.Get<bike_controller>();
-		bike.b_immortal = false;
 		bike.g_FrontSuspensionBodyPhx.velocity = new Vector3(0, -30, 0);
 		Host.RunFrames(160);   // 3 s, then the ride is dumped and the ghost reloads it
 		ScrPlay ghost = Ghost("GHOST_RIDER");

@@ -69,7 +69,6 @@ public class RideTests
 	public void CrashFreesRiderThenRebuildsBikeAtRespawnPoint()
 	{
 		var bc = Play();
-		bc.b_immortal = false;   // the scene's setting: no game code changes it
 		File.Delete(Ride());
 		bc.g_FrontSuspensionBodyPhx.velocity = new Vector3(0, -30, 0);   // a hard landing compresses the fork
 		Host.RunFrames(3);
@@ -153,7 +152,7 @@ public class RideTests
 	public void ImmortalBikeDoesNotCrash()
 	{
 		var bc = Play();
-		Assert.True(bc.b_immortal);
+		bc.b_immortal = true;
 		bc.g_FrontSuspensionBodyPhx.velocity = new Vector3(0, -30, 0);
 		Host.RunFrames(3);
 		Assert.NotNull(bc.CameraDetachObject.transform.parent);

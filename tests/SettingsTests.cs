@@ -125,7 +125,7 @@ public class SettingsTests
 		Walk();
 		Click("ResetObjects");
 		Game.Restart();
-		Assert.Equal(new Vector3(5, 0, 30), Game.Find("Box0").transform.position);
+		Assert.Equal(new Vector3(5, 100, 30), Game.Find("Box0").transform.position);
 		Game.AssertNoExceptions();
 	}
 

@@ -98,20 +98,30 @@ namespace UnityEngine
 
 	public class CharacterController : Collider
 	{
-		// No ground and no movement here: the host sets these when a test needs them.
 		public bool isGrounded;
 		public Vector3 velocity;
+
+		// Plain motion, no gravity and no collisions. With no ground geometry, a move that does not rise
+		// counts as one on the ground, which it touches (OnControllerColliderHit).
+		public void Move(Vector3 motion)
+		{
+			transform.position += motion;
+			velocity = Time.deltaTime > 0f ? motion / Time.deltaTime : Vector3.zero;
+			isGrounded = motion.y <= 0f;
+			if (isGrounded) SendMessage("OnControllerColliderHit", new ControllerColliderHit(), SendMessageOptions.DontRequireReceiver);
+		}
 	}
 
 	public struct Ray
 	{
-		public Vector3 origin;
-		public Ray(Vector3 origin, Vector3 direction) { this.origin = origin; }
+		public Vector3 origin, direction;
+		public Ray(Vector3 origin, Vector3 direction) { this.origin = origin; this.direction = direction.normalized; }
 	}
 
 	public struct RaycastHit
 	{
 		public Vector3 point;
+		public float distance;
 		public Collider collider;
 		public Rigidbody rigidbody { get { return collider != null ? collider.attachedRigidbody : null; } }
 	}
@@ -132,9 +142,38 @@ namespace UnityEngine
 
 	public static class Physics
 	{
-		// Nothing is ever hit: there is no collision geometry here.
-		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float distance = float.PositiveInfinity) { hitInfo = default(RaycastHit); return false; }
-		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float distance = float.PositiveInfinity) { hitInfo = default(RaycastHit); return false; }
+		// The nearest enabled collider of an active object that the ray enters within the distance; each
+		// collider is a box at its position, as large as its object's scale (rotation ignored). A ray
+		// that starts inside a collider does not hit it.
+		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float distance = float.PositiveInfinity)
+		{
+			hitInfo = default(RaycastHit);
+			direction = direction.normalized;
+			float best = distance;
+			foreach (Object o in Object.FindObjectsOfType(typeof(Collider)))
+			{
+				var c = (Collider)o;
+				if (!c.enabled) continue;
+				Vector3 size = Vector3.one;
+				for (Transform t = c.transform; t != null; t = t.parent) size = Vector3.Scale(size, t.localScale);
+				Vector3 p = c.transform.position;
+				float near = float.NegativeInfinity, far = float.PositiveInfinity;
+				for (int i = 0; i < 3; i++)
+				{
+					float lo = (p[i] - Mathf.Abs(size[i]) / 2f - origin[i]) / direction[i], hi = (p[i] + Mathf.Abs(size[i]) / 2f - origin[i]) / direction[i];
+					if (float.IsNaN(lo) || float.IsNaN(hi)) { lo = float.NegativeInfinity; hi = float.PositiveInfinity; }   // parallel and within the slab
+					near = Mathf.Max(near, Mathf.Min(lo, hi));
+					far = Mathf.Min(far, Mathf.Max(lo, hi));
+				}
+				if (near < 0f || near > far || near > best) continue;
+				best = near;
+				hitInfo.collider = c;
+				hitInfo.distance = near;
+				hitInfo.point = origin + direction * near;
+			}
+			return hitInfo.collider != null;
+		}
+		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float distance = float.PositiveInfinity) { return Raycast(ray.origin, ray.direction, out hitInfo, distance); }
 
 		// Enabled colliders on active objects whose position lies within the radius.
 		public static Collider[] OverlapSphere(Vector3 position, float radius)
