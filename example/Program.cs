@@ -50,7 +50,7 @@ public static class Program
 					case "collide": case "uncollide":   // collide OBJECT [SPEED]: OBJECT lands on the ground (normal up) and stays on it until uncollide
 						var hit = new Collision { contacts = new[] { new ContactPoint { normal = Vector3.up } } };
 						hit.relativeVelocity = hit.impactForceSum = new Vector3(0, w.Length > 2 ? Num(w[2]) : 0, 0);
-						foreach (string m in w[0] == "collide" ? new[] { "OnCollisionEnter", "OnCollisionStay" } : new[] { "OnCollisionExit" }) Need(w[1]).SendMessage(m, hit);
+						foreach (string m in w[0] == "collide" ? new[] { "OnCollisionEnter", "OnCollisionStay" } : new[] { "OnCollisionExit" }) Need(w[1]).SendMessage(m, hit, SendMessageOptions.DontRequireReceiver);
 						break;
 					case "send": Need(w[1]).SendMessage(w[2], w.Length > 3 ? string.Join(" ", w.Skip(3)) : null); break;
 					case "gui":
@@ -579,6 +579,7 @@ public static class Program
 		rec.WheelF1 = bc.g_FrontWheelBodyPhx.transform;
 		rec.Control1 = bc.g_HeadsetPhx.transform;
 		rec.xbalanceVar = bc.BalanceRecordPos;
+		rec.haldle_sens1 = 2f;   // the handlebar setting's default until VarBufferScr hands on the player's
 		bc.ScriptRecord = rec;
 		bc.GhostPlay = ghostRider;
 

@@ -34,6 +34,7 @@ public class Camera_Menager : MonoBehaviour {
 	public GameObject RoootJoint;
 	public GameObject BikeBody;
 	public GameObject Biker;
+	public GameObject Hands;
 	
 	public bool replaySetted =false;
 	
@@ -255,6 +256,7 @@ public class Camera_Menager : MonoBehaviour {
 			{
 				c_bike.gameObject.SetActive(true);
 				Biker.SetActive(true);
+				Hands.SetActive(true);
 				gameStatePlay = true;
 			}
 			else if(camMode == CameraMode.MenuCamera)
@@ -263,30 +265,35 @@ public class Camera_Menager : MonoBehaviour {
 				if(camera_menu != null && camera_menu.gameObject != null)
 				camera_menu.gameObject.SetActive(true);
 				Biker.SetActive(false);
+				Hands.SetActive(false);
 				gameStatePlay = false;
 			}
 			else if(camMode == CameraMode.ThirdCamera)
 			{
 				Third_Camera.gameObject.SetActive(true);
 				Biker.SetActive(true);
+				Hands.SetActive(true);
 				gameStatePlay=true;
 			}
 			else if(camMode == CameraMode.FunCamera)
 			{
 				Fun_Camera.gameObject.SetActive(true);
 				Biker.SetActive(true);
+				Hands.SetActive(true);
 				gameStatePlay = true;
 			}
 			else if(camMode == CameraMode.FPSCamera)
 			{
 				camera_fp.gameObject.SetActive(true);
 				Biker.SetActive(false);
+				Hands.SetActive(false);
 				gameStatePlay = false;
 			}
 			else if(camMode == CameraMode.FlyCamera)
 			{
 				camera_fp2.gameObject.SetActive(true);
 				Biker.SetActive(false);
+				Hands.SetActive(false);
 				gameStatePlay = false;
 			}
 		}
@@ -314,6 +321,7 @@ public class Camera_Menager : MonoBehaviour {
 	
 	public void setHandsMeshGameObject(GameObject handsMeshGameObject)
 	{
+		Hands = handsMeshGameObject;
 	}
 	
 	public void setBikerMeshGameObject(GameObject bikerGameObject)

@@ -463,12 +463,13 @@ public class Interface : MonoBehaviour {
           }
          }
         
-        // Fork and camera settings are saved before the reload so the reloaded scene can read them
+        // Fork, handlebar and camera settings are saved before the reload so the reloaded scene can read them
         // back.
         if(GUI.Button(new Rect(150, 0, 100, 40),"RESTART",GREENFontStyle)){
           PlayerPrefs.SetFloat("fork_spring1", bfcar1.fork_spring1);
           PlayerPrefs.SetFloat("fork_damping1", bfcar1.fork_damping1);
           PlayerPrefs.SetFloat("CamTurn", bfcar1.CamTurn);
+          PlayerPrefs.SetFloat("haldle_sens1", bfcar1.haldle_sens1);
           LevelLoadManager.Instance.LoadLevel(Level.Alpine);
         }
 

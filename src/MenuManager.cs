@@ -6,7 +6,8 @@ using System.Collections.Generic;
 public class MenuManager : MonoBehaviour
 {
 	private const string CONFIG_XML_FILENAME = "config.xml";
-	private const string LAST_SELECTED_TRACK_ID = "LAST_SELECTED_TRACK_ID";
+	// The spawn that Interface reads: a track's spawn point is the track's id.
+	private const string LAST_SELECTED_TRACK_ID = "spownpos";
 
 	public GameObject mRootMenuObject;
 
@@ -106,8 +107,11 @@ public class MenuManager : MonoBehaviour
 
 	public int loadLastSelectedTrack ()
 	{
-		// PlayerPrefs returns 0 when the key was never saved, so the first run starts on track 0.
+		// PlayerPrefs returns 0 when the key was never saved, so the first run starts on track 0; a
+		// custom spawn (100) is no track, and the menu then starts on track 0 too.
 		mLastSelectedTrackId = PlayerPrefs.GetInt (LAST_SELECTED_TRACK_ID);
+		if (mLastSelectedTrackId == 100)
+			mLastSelectedTrackId = 0;
 		return mLastSelectedTrackId;
 	}
 

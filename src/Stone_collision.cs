@@ -7,7 +7,7 @@ public class Stone_collision : MonoBehaviour {
 	
 	private bool play1;
 	
-	private AudioClip[] aclips;
+	public AudioClip[] aclips;
 
 	private float played = 1f;
 	

@@ -20,7 +20,6 @@ public class TrackSelector : MonoBehaviour
 		mMeshRenderer = trackSelectionGameObject.GetComponent<MeshRenderer> ();
 		mSpawnPoints = spawnPointsGameObject.GetComponent<SpownScriptTemp> ().spownPoints;
 		mTrackHighlights = HighlightGameObject.GetComponent<TrackHighLights> ().TrackHighlights;
-		mSelectedTrack = lastSelectedTrack;
         initLocalPos();
 	}
 

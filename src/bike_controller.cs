@@ -290,6 +290,9 @@ public class bike_controller : MonoBehaviour
     void FixedUpdate()
     {
         Prepare();
+        // The handlebar and camera-turn settings reach the bike through its recorder.
+        c_sensSteer2 = ScriptRecord.haldle_sens1;
+        CamTurn = ScriptRecord.CamTurn;
         // Scales the body's speed in metres per second into the game's speed units; all thresholds
         // in this class (10, 14, 20, the soft brake limit) are in these units, so 10 m/s reads as
         // 32.25.
@@ -441,11 +444,12 @@ public class bike_controller : MonoBehaviour
         f_steerLimitSm = Mathf.MoveTowards(f_steerLimitSm, f_steerLimit, 5f);
         f_deltaSteering = FindDeltaSteer(f_bikeSpeed);
         localY = ReturnBarToCenter(localY);
-        // Keyboard steering is only added while the angle is inside the smoothed limit; an angle
+        // Keyboard and stick steering are only added while the angle is inside the smoothed limit; an angle
         // beyond the limit is pulled back to 0.1 degrees inside it.
         if (localY < f_steerLimitSm && localY > -f_steerLimitSm)
         {
             localY = UpdateSteerFromKeyboard(localY);
+            localY = UpdateSteerFromXBox(localY);
         }
         if (oldSteer > f_steerLimitSm)
         {
@@ -648,7 +652,8 @@ public class bike_controller : MonoBehaviour
 
     float ReturnBarToCenter(float localSteer)
     {
-        if (Input.GetAxis("LEFT") != 1 && Input.GetAxis("RIGHT") != 1)
+        // A held stick eases the bars towards its own angle (UpdateSteerFromXBox) instead.
+        if (Input.GetAxis("LEFT") != 1 && Input.GetAxis("RIGHT") != 1 && Input.GetAxis("LeftStickX") == 0)
         {
             // The bars re-centre on the ground more slowly at speed (1.8 / (speed * 0.2) per step,
             // limited to the range 1..10 for the divisor). In the air the return step is a fixed

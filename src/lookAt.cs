@@ -26,6 +26,8 @@ void Start () {
 			{
 			aaafovplus=0;
 			}
+			// The zoom eases off before this step's scroll is added, so scrolling keeps it going.
+			aaafovplus= Mathf.MoveTowards((float)aaafovplus,0,(float)koris1);
 			if (Input.GetAxis("Mouse ScrollWheel")<0&& aaa.fieldOfView<125)
 			{
 			aaafovplus+= koris1;
@@ -35,7 +37,6 @@ void Start () {
 			{
 			aaafovplus-= koris1;
 			}
-			aaafovplus= Mathf.MoveTowards((float)aaafovplus,0,(float)koris1);
 			aaafovplus= Mathf.Clamp((float)aaafovplus,-2,2);
 			
 			

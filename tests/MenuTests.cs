@@ -46,10 +46,13 @@ public class MenuTests
 		Click();
 		Assert.False(Shown("MenuItems"));
 		Assert.False(Shown("CursorCube"));
-		Assert.Equal(2, PlayerPrefs.GetInt("LAST_SELECTED_TRACK_ID"));
+		Assert.Equal(2, PlayerPrefs.GetInt("spownpos"));
 		Assert.Equal(Spawn(2), Game.Find("BikeBody").transform.position);
 		Assert.Equal("Camera_bike", Cameras());
 		Assert.Equal(1, Count("Started counting time..."));
+		Game.Find("BikeBody").transform.position = Vector3.zero;
+		Press(KeyCode.Return);   // back to the chosen track's spawn
+		Assert.Equal(Spawn(2), Game.Find("BikeBody").transform.position);
 		Game.AssertNoExceptions();
 	}
 
@@ -107,7 +110,7 @@ public class MenuTests
 		Assert.True(Shown("Terrain_Alpine") && !Shown("Terrain_Canyon"));
 		Assert.Equal(Spawn(1), Game.Find("BikeBody").transform.position);
 		Assert.Same(Game.Get<TrackHighLights>().TrackHighlights[1], Game.Find("TrackSelection").renderer.material.GetTexture("_MainTex"));
-		Assert.Equal(1, PlayerPrefs.GetInt("LAST_SELECTED_TRACK_ID"));
+		Assert.Equal(1, PlayerPrefs.GetInt("spownpos"));
 		Game.AssertNoExceptions();
 	}
 

@@ -149,6 +149,34 @@ public class RideTests
 	}
 
 	[Fact]
+	public void StickSteersAndTheHandlebarAndCameraTurnSettingsReachTheBike()
+	{
+		var bc = Play();
+		Land(bc);
+		var vb = Game.Get<VarBufferScr>();
+		Host.SetAxis("LeftStickX", 1);
+		Host.RunFrames(20);
+		Assert.True(bc.g_HeadsetPhx.transform.localEulerAngles.y > 10f, "the stick steers");
+		Host.SetAxis("LeftStickX", 0);
+		float[] bars = new float[2];
+		for (int i = 0; i < 2; i++)
+		{
+			Host.RunFrames(100);   // the bars come back to the centre
+			vb.haldle_sens1 = i == 0 ? 0.5f : 3f;
+			Host.SetAxis("RIGHT", 1);
+			Host.RunFrames(3);
+			bars[i] = bc.g_HeadsetPhx.transform.localEulerAngles.y;
+			Host.SetAxis("RIGHT", 0);
+		}
+		Assert.True(bars[1] > bars[0] + 1f, "a more sensitive handlebar turns faster: " + string.Join(", ", bars));
+		float pitch = bc.g_CameraShakeTransform.localEulerAngles.x;
+		vb.CamTurn = 10;
+		Host.RunFrames(2);
+		Assert.Equal(pitch + 10f, bc.g_CameraShakeTransform.localEulerAngles.x, 1);
+		Game.AssertNoExceptions();
+	}
+
+	[Fact]
 	public void ImmortalBikeDoesNotCrash()
 	{
 		var bc = Play();
@@ -185,6 +213,7 @@ public class RideTests
 		Key(key);
 		Assert.Equal(camera, ActiveCameras());
 		Assert.Equal(riderShown, bc.transform.Find("Biker").gameObject.activeSelf);
+		Assert.Equal(riderShown, bc.Hands.activeSelf);
 		if (key == KeyCode.Alpha4) Assert.True(Game.Find("FlyCamera").animation.isPlaying);
 		Game.AssertNoExceptions();
 	}

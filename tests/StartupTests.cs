@@ -8,7 +8,7 @@ public class StartupTests
 	public void StartUpHandsTheBikeOnAndOpensTheMenuOnTheSavedTrack()
 	{
 		Game.Start();
-		PlayerPrefs.SetInt("LAST_SELECTED_TRACK_ID", 2);
+		PlayerPrefs.SetInt("spownpos", 5);   // Track6, on the second terrain
 		Game.Restart();
 		Starter starter = Game.Get<Starter>();
 		MenuManager menu = Game.Get<MenuManager>();
@@ -18,9 +18,11 @@ public class StartupTests
 		Assert.Same(starter.mBikePrefab, PlayerManager.getInstance().mBikePrefab);
 		Assert.True(Camera_Menager.getInstance().camera_menu.gameObject.activeSelf);
 		Assert.False(Camera_Menager.getInstance().c_bike.gameObject.activeSelf);
-		Assert.Equal(2, menu.loadLastSelectedTrack());
-		Vector3 menuPosition = menu.mSpawnPointsGameObject.transform.GetChild(2).FindChild("MenuPosition").position;
-		Assert.Equal(menuPosition, menu.mRootMenuObject.transform.position);
+		Assert.Equal(5, menu.loadLastSelectedTrack());
+		Transform spawn = menu.mSpawnPointsGameObject.transform.GetChild(5);
+		Assert.Equal(spawn.FindChild("MenuPosition").position, menu.mRootMenuObject.transform.position);
+		Assert.Equal(spawn.position, Game.Find("BikeBody").transform.position);
+		Assert.True(GameObject.Find("Terrain_Canyon") != null && GameObject.Find("Terrain_Alpine") == null);
 		Game.AssertNoExceptions();
 	}
 
