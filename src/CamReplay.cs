@@ -33,6 +33,7 @@ public class CamReplay : MonoBehaviour
 	{
 	
 		gameObject.SetActive(true);
+		Camera_Menager.getInstance().replaySetted = true;
 		Car.SetActive(false);
 		Car1.SetActive(false);
 		Car2.SetActive(false);
@@ -148,7 +149,8 @@ public class CamReplay : MonoBehaviour
 	cameraR.position = new Vector3(CamPlaces[tt].position.x, CamPlaces[tt].position.y+5, CamPlaces[tt].position.z);
 	
 
-	if(bfcar1.ReplayMode){
+	// With save_cam_num on, the spot the arrow keys chose holds.
+	if(bfcar1.ReplayMode && PlayerPrefs.GetInt("save_cam_num") != 1){
 	
 	
 	 		// Reset before each search so the nearest spot is found again. A spot 150000 or more

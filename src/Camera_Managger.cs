@@ -254,9 +254,10 @@ public class Camera_Menager : MonoBehaviour {
 			// set.
 			if ((c_bike != null) && (camMode == CameraMode.BikeCamera))
 			{
-				c_bike.gameObject.SetActive(true);
-				Biker.SetActive(true);
-				Hands.SetActive(true);
+				// A replay is seen through the movie camera, without the player's rider.
+				(replaySetted ? camera_movie : c_bike).gameObject.SetActive(true);
+				Biker.SetActive(!replaySetted);
+				Hands.SetActive(!replaySetted);
 				gameStatePlay = true;
 			}
 			else if(camMode == CameraMode.MenuCamera)

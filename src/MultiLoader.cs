@@ -120,6 +120,7 @@ public class MultiLoader : MonoBehaviour
 
 		votes_left = PlayerPrefs.GetFloat ("votes_left");
 		insane_left = PlayerPrefs.GetFloat ("insane_left");
+		current_Player_level = PlayerPrefs.GetInt ("Player_level", current_Player_level);
 
 		PlayerMain_name = PlayerPrefs.GetString("PlayerMain_name");
 		PlayerMain_votes = PlayerPrefs.GetInt("PlayerMain_votes");

@@ -122,6 +122,20 @@ public class FinishShareTests : IDisposable
 	}
 
 	[Fact]
+	public void TheReachedLevelIsKeptAtTheNextStart()
+	{
+		Play("rider");
+		Assert.Contains(Host.GuiTexts, t => t.StartsWith("NOTE: You have Level 1"));
+		Finish(100);
+		float votes = PlayerPrefs.GetFloat("votes_left");
+		Play("rider");
+		Assert.DoesNotContain(Host.GuiTexts, t => t.StartsWith("NOTE: You have Level 1"));
+		Finish(100);
+		Assert.Equal(votes + 1, PlayerPrefs.GetFloat("votes_left"), 2);   // the finish's vote, no level-up again
+		Game.AssertNoExceptions();
+	}
+
+	[Fact]
 	public void AVoteIsSpentOnlyWhenOneIsLeft()
 	{
 		Play("rider");

@@ -69,7 +69,12 @@ public class GhostReplayTests
 		Renderer marker = cam.GetComponentsInChildren<Renderer>(true)[0];
 		Assert.False(marker.enabled);
 		Assert.Equal(Spot(0), cam.cameraR.position);
-		Key(KeyCode.LeftArrow);   // from the first spot, left wraps to the last
+		Game.Find("Play").SendMessage("OnTriggerEnter", Game.Find("CursorCube").GetComponent<Collider>());
+		Key(KeyCode.Mouse0);
+		Assert.Equal("Camera_movie", string.Join(",", Camera.allCameras.Select(c => c.name)));
+		PlayerPrefs.SetInt("save_cam_num", 1);
+		Key(KeyCode.LeftArrow);   // from the first spot, left wraps to the last, and holds
+		Host.RunFrames(10);
 		Assert.Equal(Spot(2), cam.cameraR.position);
 		Host.Click("MENU");
 		Host.RunFrames(2);
