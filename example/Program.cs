@@ -605,6 +605,7 @@ public static class Program
 		control.playerRoot = control.player = control.bikeBody = body;
 		control.bikeHandles = bc.HandleBar;
 		control.bikeObjectScript = bc;
+		control.camera = bc.MainCamera;
 		var engine = Add<GameEngineBindings>(bindings);
 		engine.camera = bc.MainCamera;
 		engine.player = body;

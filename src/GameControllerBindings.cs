@@ -14,6 +14,7 @@ public class GameControllerBindings : MonoBehaviour {
 		public GameObject bikeBody;
 		public GameObject bikeHandles;
 		public bike_controller bikeObjectScript;
+		public Camera camera;
 		private Vector3 resultantVelocity = new Vector3();
 		private Vector3 direction = new Vector3();
 		private float touchForceGenerator = 0f;
@@ -220,9 +221,11 @@ public class GameControllerBindings : MonoBehaviour {
 	
 	// Sets camera position relative to player
 	public void SetCameraPosition(Vector3 camPos){
+		camera.transform.position = camPos;
 	}
 	
 	public void SetCameraLookat(Vector3 lookatPos){
+		camera.transform.LookAt(lookatPos);
 	}
 	
 	public void RotatePlayer(Vector3 euler){

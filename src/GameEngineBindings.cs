@@ -397,6 +397,7 @@ public class GameEngineBindings : MonoBehaviour {
 	private void SetCameraPosition(string cameraPositionVec3String){
 		try {
 			Vector3 camPos = ParseVector3FromJavaString(cameraPositionVec3String);
+			controller.SetCameraPosition(camPos);
 			controller.UpdateDebugObject("NEW cam pos...", camPos);
 		} catch (UnityException e){
 			throw new UnityException("ANDROID-UNITY BINDINGS EXCEPTION", e);
@@ -406,6 +407,7 @@ public class GameEngineBindings : MonoBehaviour {
 	private void SetCameraRotation(string eulerRotationVec3String){
 		try {
 			Vector3 euler = ParseVector3FromJavaString(eulerRotationVec3String);
+			camera.transform.localEulerAngles = euler;
 			controller.UpdateDebugObject("NEW cam euler...", euler);
 		} catch (UnityException e){
 			throw new UnityException("ANDROID-UNITY BINDINGS EXCEPTION", e);
@@ -415,6 +417,7 @@ public class GameEngineBindings : MonoBehaviour {
 	private void SetCameraLookAt(string lookatPositionVec3String){
 		try {
 			Vector3 lookatPos = ParseVector3FromJavaString(lookatPositionVec3String);
+			controller.SetCameraLookat(lookatPos);
 			controller.UpdateDebugObject("NEW cam lookAt...", lookatPos);
 		} catch (UnityException e){
 			throw new UnityException("ANDROID-UNITY BINDINGS EXCEPTION", e);

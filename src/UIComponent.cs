@@ -41,6 +41,7 @@ public class UIComponent : MonoBehaviour {
 				throw new System.InvalidOperationException("Can't set Component name to empty string");
 			}else{ 
 				m_name = value;
+				UID = Shared.Utils.UIDCreator.GetUID( value, this );
 			}
 		}
 	}

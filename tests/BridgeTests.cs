@@ -50,6 +50,13 @@ public class BridgeTests
 		Phone("ProcessJSONUpdate", "[{\"type\":\"ForceCommand\",\"data\":{\"force\":\"10\"}}," + Rotate30 + "]");
 		Assert.Equal(10f, Field<float>(bc, "i_forwardForceFromBike"));
 		Assert.Equal(30f, bc.transform.localEulerAngles.y, 3);
+		Transform cam = bc.MainCamera.transform;
+		Phone("SetCameraPosition", "(1,2,3)");
+		Phone("SetCameraLookAt", "(11,2,3)");
+		Assert.Equal(0f, Vector3.Distance(new Vector3(1, 2, 3), cam.position), 3);
+		Assert.Equal(1f, Vector3.Dot(Vector3.right, cam.forward), 3);
+		Phone("SetCameraRotation", "(0,45,0)");
+		Assert.Equal(45f, cam.localEulerAngles.y, 1);
 		Phone("ChangeTrack", "NoSuchTrack");
 		Assert.Equal(Game.Find("TUTORIAL").transform.position, bc.transform.position);
 		Host.RunFrames(1);

@@ -92,17 +92,29 @@ public class UtilsTests
 	}
 
 	[Fact]
-	public void UIComponentRefusesAnEmptyName()
+	public void UIComponentRefusesAnEmptyNameAndTakesItsIdFromTheScenesCreator()
 	{
 		Assert.Throws<InvalidOperationException>(() => new UIComponent(""));
-		Assert.Equal("Speed", new UIComponent("Speed").Name);
+		Host.Reset();
+		new GameObject("UIDs", typeof(UIDCreator));
+		string uid = NamedComponentsUid();
+		Assert.StartsWith("Speed", uid);
+		var held = (System.Collections.IDictionary)typeof(UIDCreator).GetField("m_activeUIDS", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(UIDCreator.Instance);
+		Assert.True(held.Contains(uid));
+		GC.Collect();
+		GC.WaitForPendingFinalizers();
+		Host.RunFrames(10001);   // a physics step a frame: the creator frees unused ids after 10000 steps
+		Assert.False(held.Contains(uid), "the collected owner's id is freed");
 	}
+
+	[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+	static string NamedComponentsUid() { return new UIComponent("Speed").UID; }
 
 	[Fact]
 	public void LogPassesLevelPlusPriorityUpToTheChannelLevel()
 	{
 		Game.Start();
-		typeof(Log).GetField("instanceInternal", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, new Log(LOGGING_LEVEL.WARN_MED));
+		new Log(LOGGING_LEVEL.WARN_MED);
 		Host.Log.Clear();
 		Log.warn(LOGGING_CHANNEL.SHARED, LOGGING_PRIORITY.MED, "med");
 		Log.warn(LOGGING_CHANNEL.SHARED, LOGGING_PRIORITY.LOW, "low");

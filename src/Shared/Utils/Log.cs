@@ -12,10 +12,11 @@ namespace Shared.Utils
 
 
 		/// <summary>
-		/// Every channel starts at the same level.
+		/// Every channel starts at the same level. The Log made last is the one the static calls use.
 		/// </summary>
 		public Log ( LOGGING_LEVEL loggingLevel ) {
 			defaultLoggingLevel = loggingLevel;
+			instanceInternal = this;
 
 			channels = new Dictionary<LOGGING_CHANNEL , LOGGING_LEVEL>();
 

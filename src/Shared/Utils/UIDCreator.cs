@@ -17,6 +17,12 @@ namespace Shared.Utils
 
 		private Dictionary<string,WeakReference> m_activeUIDS = new Dictionary<string, WeakReference>();
 
+		// The UIDCreator a scene holds is the one that issues and frees the ids.
+		void Awake()
+		{
+			instanceInternal = this;
+		}
+
 		void Start() 
 		{
 
