@@ -45,8 +45,11 @@ public static class Program
 						GameObject target = Need(w[1]), zone = Need(w[2]);
 						target.SendMessage(w[0] == "enter" ? "OnTriggerEnter" : "OnTriggerExit", zone.GetComponent<Collider>());
 						break;
-					case "push": Need(string.Join(" ", w.Skip(1).Take(w.Length - 4))).GetComponent<Rigidbody>().velocity = new Vector3(Num(w[^3]), Num(w[^2]), Num(w[^1])); break;
-					case "spin": Need(string.Join(" ", w.Skip(1).Take(w.Length - 4))).GetComponent<Rigidbody>().angularVelocity = new Vector3(Num(w[^3]), Num(w[^2]), Num(w[^1])); break;
+					case "push": case "spin":   // push OBJECT X Y Z sets a body's velocity, spin its angular velocity
+						var body = Need(string.Join(" ", w.Skip(1).Take(w.Length - 4))).GetComponent<Rigidbody>();
+						var motion = new Vector3(Num(w[^3]), Num(w[^2]), Num(w[^1]));
+						if (w[0] == "push") body.velocity = motion; else body.angularVelocity = motion;
+						break;
 					case "collide": case "uncollide":   // collide OBJECT [SPEED]: OBJECT lands on the ground (normal up) and stays on it until uncollide
 						var hit = new Collision { contacts = new[] { new ContactPoint { normal = Vector3.up } } };
 						hit.relativeVelocity = hit.impactForceSum = new Vector3(0, w.Length > 2 ? Num(w[2]) : 0, 0);

@@ -160,7 +160,8 @@ namespace UnityEngine
 				float near = float.NegativeInfinity, far = float.PositiveInfinity;
 				for (int i = 0; i < 3; i++)
 				{
-					float lo = (p[i] - Mathf.Abs(size[i]) / 2f - origin[i]) / direction[i], hi = (p[i] + Mathf.Abs(size[i]) / 2f - origin[i]) / direction[i];
+					float half = Mathf.Abs(size[i]) / 2f;
+					float lo = (p[i] - half - origin[i]) / direction[i], hi = (p[i] + half - origin[i]) / direction[i];
 					if (float.IsNaN(lo) || float.IsNaN(hi)) { lo = float.NegativeInfinity; hi = float.PositiveInfinity; }   // parallel and within the slab
 					near = Mathf.Max(near, Mathf.Min(lo, hi));
 					far = Mathf.Min(far, Mathf.Max(lo, hi));
