@@ -66,7 +66,7 @@ public static class Program
 						foreach (Component c in shown.GetComponents<Component>())
 						{
 							var values = c.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance).Where(f => Plain(f.FieldType)).Select(f => f.Name + "=" + f.GetValue(c))
-								.Concat(c.GetType().GetProperties(BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly).Where(p => Plain(p.PropertyType) && p.GetIndexParameters().Length == 0).Select(p => p.Name + "=" + p.GetValue(c)));
+								.Concat(c.GetType().GetProperties(BindingFlags.Public | BindingFlags.Instance).Where(p => (p.DeclaringType == c.GetType() || p.Name == "enabled") && Plain(p.PropertyType) && p.GetIndexParameters().Length == 0).Select(p => p.Name + "=" + p.GetValue(c)));
 							Console.WriteLine("  " + c.GetType().Name + ": " + string.Join(", ", values));
 						}
 						continue;
