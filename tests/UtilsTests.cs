@@ -30,6 +30,12 @@ public class UtilsTests
 		Assert.Equal(11, heard);
 		Assert.NotEqual(UIDCreator.GetUID("Button", child), UIDCreator.GetUID("Button", child));
 		Assert.StartsWith("Button", UIDCreator.GetUID("Button", child));
+		// The shared bus and id creator are made with new, which compares equal to null: each is made once.
+		Events.Instance.AddListener<Ping>(e => heard += 100);
+		Events.Instance.Raise(new Ping());
+		Assert.Equal(111, heard);
+		string uid = UIDCreator.GetUID("Button", child);
+		Assert.True(((System.Collections.IDictionary)typeof(UIDCreator).GetField("m_activeUIDS", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(UIDCreator.Instance)).Contains(uid));
 		Log.msg(LOGGING_CHANNEL.GAME, LOGGING_PRIORITY.LOW, "hello");
 		Log.warn(LOGGING_CHANNEL.CORE, LOGGING_PRIORITY.HIGH, "careful");
 		Log.assert(false, "broken");

@@ -19,7 +19,8 @@ namespace UnityEngine
 			set { if (this is Component c) c.gameObject.m_Name = value; else m_Name = value; }
 		}
 
-		static bool IsNull(Object o) { return ReferenceEquals(o, null) || o.m_Destroyed; }
+		// A component made with new, not added to an object, has no engine side and equals null, as in Unity.
+		static bool IsNull(Object o) { return ReferenceEquals(o, null) || o.m_Destroyed || o is Component c && ReferenceEquals(c.m_GameObject, null); }
 
 		public static bool operator ==(Object a, Object b)
 		{

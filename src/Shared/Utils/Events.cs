@@ -19,10 +19,11 @@ namespace Shared.Utils
         {
             get
             {
-                if (instanceInternal == null)
+                // Constructed with new rather than added to a GameObject, so this shared instance
+                // has no scene object of its own and compares equal to null; only a missing
+                // reference makes a new one.
+                if (ReferenceEquals(instanceInternal, null))
                 {
-                    // Constructed with new rather than added to a GameObject, so this shared
-                    // instance has no scene object of its own.
                     instanceInternal = new Events();
                 }
                 return instanceInternal;

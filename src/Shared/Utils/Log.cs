@@ -41,7 +41,8 @@ namespace Shared.Utils
 		public static Log Instance
 		{
 			get{
-				if( instanceInternal == null ) {
+				// One made with new compares equal to null, so only a missing reference makes a new one.
+				if( ReferenceEquals(instanceInternal, null) ) {
 					// The shared instance passes LOG_LOW as the threshold for every channel.
 					instanceInternal = new Log ( LOGGING_LEVEL.LOG_LOW );
 				}

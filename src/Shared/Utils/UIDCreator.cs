@@ -98,7 +98,8 @@ namespace Shared.Utils
 		public static UIDCreator Instance
 		{
 			get{
-				if( instanceInternal == null ) {
+				// One made with new compares equal to null, so only a missing reference makes a new one.
+				if( ReferenceEquals(instanceInternal, null) ) {
 					instanceInternal = new UIDCreator ();
 				}
 				return instanceInternal;
