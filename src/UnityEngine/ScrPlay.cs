@@ -181,8 +181,8 @@ public class Serialize1
         try
         {
             // A missing or unreadable file returns null. Bad content or a rejected type is not an
-            // IOException and reaches the caller.
-            FileStream fs = new FileStream(datapath, FileMode.Open, FileAccess.Read);
+            // IOException and reaches the caller; the file is closed either way.
+            using FileStream fs = new FileStream(datapath, FileMode.Open, FileAccess.Read);
             TrData1 state = (TrData1)formatter.Deserialize(fs);
             fs.Close();
             return state;
