@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Globalization;
 
 using UnityEngine;
 
@@ -21,7 +22,7 @@ public class ForceCommand : Command {
 
 public class ForceCommandBuilder : CommandBuilder {
 	public override Command BuildCommand(IDictionary commandData) {
-		return new ForceCommand(Convert.ToSingle(commandData["force"]));
+		return new ForceCommand(Convert.ToSingle(commandData["force"], CultureInfo.InvariantCulture));
 	}
 }
 

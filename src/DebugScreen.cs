@@ -108,7 +108,7 @@ public class DebugScreen : MonoBehaviour {
 		
 		// fps1 is the mean of timeScale/deltaTime over updateInterval. For example, 90 frames at
 		// 1/60 s give 60. Paused frames add 0.
-		accum += Time.timeScale/Time.deltaTime;		
+		accum += Time.deltaTime > 0 ? Time.timeScale/Time.deltaTime : 0;		
         frames++;
 		
 		float fps3 = 1.0f / Time.deltaTime;

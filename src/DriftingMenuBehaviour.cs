@@ -23,10 +23,10 @@ public class DriftingMenuBehaviour : MonoBehaviour {
 	public void Update ()
 	{
 
-		// Direction flips once speed reaches either limit, so speed oscillates around zero.
+		// Direction turns back toward zero once speed reaches either limit, so speed oscillates around zero.
 		if (m_driftSpeed <= -m_driftMaxSpeed * k  || m_driftSpeed >= m_driftMaxSpeed * k)
 		{
-			m_driftLeft = !m_driftLeft;
+			m_driftLeft = m_driftSpeed > 0;
 		}
 		
 		if (m_driftLeft)

@@ -29,9 +29,8 @@ public class Fog_mountains : MonoBehaviour
 			RenderSettings.fogDensity=Mathf.MoveTowards(RenderSettings.fogDensity, 0.0005f, 0.00001f);
 			RenderSettings.fogColor = Vector4.MoveTowards(RenderSettings.fogColor, new Color(0.4784f, 0.4764f, 0.3627f, 1f), 0.001f);
 			
-			// Density moves toward 0.0005, so it equals 0.001 only while passing, and inbunker may
-			// stay 2.
-			if (RenderSettings.fogDensity == 0.001)
+			// Once density has reached 0.0005 the zone stops driving the fog.
+			if (RenderSettings.fogDensity == 0.0005f)
 			{
 				inbunker = 0;
 			}

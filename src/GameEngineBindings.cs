@@ -7,6 +7,7 @@ using System;
 using System.IO;
 using System.Text;
 using System.Xml;
+using System.Globalization;
 using MiniJSON;
 using Newtonsoft.Json.Linq;
 
@@ -84,10 +85,10 @@ public class GameEngineBindings : MonoBehaviour {
         SendGameData(camera.transform, player.transform, player.rigidbody);
     }
 	
-	// Serializes data into one string separated by commas
+	// Serializes data into one string separated by commas, numbers with a dot whatever the locale
 	private void SerializeArgs(ref StringBuilder str, params object[] args){
 		foreach (object obj in args){
-			str.Append(obj.ToString());
+			str.Append(Convert.ToString(obj, CultureInfo.InvariantCulture));
 			str.Append(",");
 		}
 	}
@@ -206,12 +207,12 @@ public class GameEngineBindings : MonoBehaviour {
 
 
 	private void processCoreBikeData(JToken row) {
-		// float.Parse uses the current culture, so a comma-decimal locale misreads "1.5".
-		float force = float.Parse((string)row["force"]);
-		float brake_back = float.Parse((string)row["brake_back_percentage"]);
-		float brake_front =  float.Parse((string)row["brake_front_percentage"]);
-		float steering = float.Parse((string)row["visual_steering_angle"]);		
-		float tilt = float.Parse((string)row["tilt_angle"]);
+		// The bridge sends dot decimals, read the same whatever the locale.
+		float force = float.Parse((string)row["force"], CultureInfo.InvariantCulture);
+		float brake_back = float.Parse((string)row["brake_back_percentage"], CultureInfo.InvariantCulture);
+		float brake_front =  float.Parse((string)row["brake_front_percentage"], CultureInfo.InvariantCulture);
+		float steering = float.Parse((string)row["visual_steering_angle"], CultureInfo.InvariantCulture);		
+		float tilt = float.Parse((string)row["tilt_angle"], CultureInfo.InvariantCulture);
 
 		controller.bikeObjectScript.ForwardForceFromBike(force);
 		controller.bikeObjectScript.BrakeRearFromBike(brake_back);
@@ -221,7 +222,7 @@ public class GameEngineBindings : MonoBehaviour {
 	}
 
 	private void processNewUserDistance(JToken row) {
-		float new_user_distance = float.Parse((string)row["1"]);
+		float new_user_distance = float.Parse((string)row["1"], CultureInfo.InvariantCulture);
 		// Only the exact lowercase string "true" sets a flag; anything else, missing included, is
 		// false.
 		bool start = "true".Equals((string)row["2"]);
@@ -244,7 +245,7 @@ public class GameEngineBindings : MonoBehaviour {
 	public static bool isBikeConnectionOn()
 	{
 		try{
-			XmlReader xmlReader = XmlReader.Create(Application.dataPath + "/" + CONFIG_XML_FILENAME);
+			using XmlReader xmlReader = XmlReader.Create(Application.dataPath + "/" + CONFIG_XML_FILENAME);
 			XmlDocument doc = new XmlDocument();
 
 			doc.Load (xmlReader);
@@ -430,7 +431,6 @@ public class GameEngineBindings : MonoBehaviour {
 			Vector3 relPos = ParseVector3FromJavaString(relativePosition);
 			Vector3 relDir = ParseVector3FromJavaString(relativeDirection);
 			
-			// Both choices test relativePosition, not relativeDirection.
 			Vector3 pos = 
 				relativePosition == null ? camera.transform.position : 
 					new Vector3(player.transform.position.x + relPos.x,
@@ -439,16 +439,16 @@ public class GameEngineBindings : MonoBehaviour {
 			controller.SetCameraPosition(pos);
 			
 			Vector3 dir = 
-				relativePosition == null ? 
+				relativeDirection == null ? 
 					new Vector3(
 						player.transform.position.x - player.transform.forward.x*10,
 						player.transform.position.y - player.transform.forward.y*10,
 						player.transform.position.z - player.transform.forward.z*10
 					) 
 					: new Vector3(
-					player.transform.position.x - (player.transform.forward.x + relPos.x)*10,
-					player.transform.position.y - (player.transform.forward.y + relPos.y)*10,
-					player.transform.position.z - (player.transform.forward.z + relPos.z)*10);
+					player.transform.position.x - (player.transform.forward.x + relDir.x)*10,
+					player.transform.position.y - (player.transform.forward.y + relDir.y)*10,
+					player.transform.position.z - (player.transform.forward.z + relDir.z)*10);
 			controller.SetCameraLookat(dir);
 		} catch (UnityException e){
 			throw new UnityException("ANDROID-UNITY BINDINGS EXCEPTION", e);
@@ -458,10 +458,10 @@ public class GameEngineBindings : MonoBehaviour {
 	// Send a volume value from Java, in STRING format
 	private void SetSoundVolumePercent(string volumeFloatString){
 		try {
-			float vol = float.Parse(volumeFloatString);
+			float vol = float.Parse(volumeFloatString, CultureInfo.InvariantCulture);
 			controller.SetMainListenerVolume(vol);
 			controller.UpdateDebugObject("NEW volume", vol);
-		} catch (UnityException e){
+		} catch (Exception e){
 			throw new UnityException("ANDROID-UNITY BINDINGS EXCEPTION", e);
 		}
 	}
@@ -503,8 +503,8 @@ public class GameEngineBindings : MonoBehaviour {
 			// Drops the first and last character, so the input must be bracketed like "(1,2,3)".
 			vec3String = vec3String.Substring(1, vec3String.Length-2); // remove brackets
 			var vals = vec3String.Split(Convert.ToChar(","));
-			return new Vector3(float.Parse(vals[0]), float.Parse(vals[1]), float.Parse(vals[2]));
-		} catch (UnityException e){
+			return new Vector3(float.Parse(vals[0], CultureInfo.InvariantCulture), float.Parse(vals[1], CultureInfo.InvariantCulture), float.Parse(vals[2], CultureInfo.InvariantCulture));
+		} catch (Exception e){
 			throw new UnityException("ANDROID-UNITY BINDINGS EXCEPTION", 
 				new UnityException("Vector3 String did not conform to format: '(F,F,F)' causing the exception: " + e.Message, e));
 		}

@@ -120,9 +120,8 @@ public class Interface : MonoBehaviour {
             }
       }
 
-          // Backspace uses GetKey rather than GetKeyDown, so holding it respawns the bike every
-          // frame.
-          if(Input.GetKeyDown(KeyCode.Return) || Input.GetButtonDown("360_Start") || Input.GetKey(KeyCode.Backspace)) {
+          // Return, Backspace and the Start button respawn the bike once per press.
+          if(Input.GetKeyDown(KeyCode.Return) || Input.GetButtonDown("360_Start") || Input.GetKeyDown(KeyCode.Backspace)) {
             respawnBike();
         }
 

@@ -176,7 +176,7 @@ public class MenuManager : MonoBehaviour
 	{
 		Debug.Log ("readMenuConfig, data path: " + Application.dataPath);
 		try {
-			XmlReader xmlReader = XmlReader.Create (Application.dataPath + "/" + CONFIG_XML_FILENAME);
+			using XmlReader xmlReader = XmlReader.Create (Application.dataPath + "/" + CONFIG_XML_FILENAME);
 			XmlDocument xmlDocument = new XmlDocument ();
 			xmlDocument.Load (xmlReader);
 			XmlNodeList menuNode = xmlDocument.GetElementsByTagName ("ShowMenu");

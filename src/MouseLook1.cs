@@ -57,6 +57,7 @@ public class MouseLook1 : MonoBehaviour {
 			mouse1=true;
             rotationX1 += Input.GetAxis("Mouse X") * sensitivityX;
             rotationY1 += Input.GetAxis("Mouse Y") * sensitivityY;
+            rotationY1 = Mathf.Clamp (rotationY1, minimumY, maximumY);
 			}
 			
 		if (Input.GetAxis("Look Back")==1)

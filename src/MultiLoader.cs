@@ -137,7 +137,7 @@ public class MultiLoader : MonoBehaviour
 		{
 			string[] names = {"Bill",  "John",  "Robert",  "Henry","Crazy",  "Mad",  "Brian",  "JACK","Insane",  "MARTIN",  "Incredible",  "Awesome",  "Ultra",  "Unbelievable",  "Casimir",  "Extreme",  "Mister",  "Lord",  "Big",  "Strange"};
 			string[] surnames = {"Bike", "Insane", "Arbuz", "Ride", "Freeride","Table",  "Internet",  "CyberMegaAss", "SIMPSON",  "Crazy",  "Pepper",  "Box",  "Whell",  "RICHARDSON",  "BUTLER",  "THOMAS",  "Flyer", "Superman", "Spiderman",  "Chicken"};
-			data1 =  names [UnityEngine.Random.Range(0, 19)] +" "+ surnames [UnityEngine.Random.Range(0, 19)];
+			data1 =  names [UnityEngine.Random.Range(0, names.Length)] +" "+ surnames [UnityEngine.Random.Range(0, surnames.Length)];
 		} else 
 		{
 			data1 = PlayerPrefs.GetString("PlayerMain_Const_Name");
@@ -954,7 +954,6 @@ public void UploadVote()
 	/// </summary>
 	public void SetMaxvelocityAndAchivments()
 	{
-		current_Player_level = 20;
 		if (current_Player_level == 0)
 		{
 			maxvelocity = 0.7f;

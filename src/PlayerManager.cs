@@ -43,7 +43,11 @@ public class PlayerManager : MonoBehaviour
     {
         msPlayerVechicleGameObject = gameObject;
         mBikePrefab = bikePrefab;
-        mLastRespawnPointTransform = msPlayerVechicleGameObject.transform;
+        // The first respawn point is where the vehicle stands now, kept apart from the vehicle,
+        // which a crash destroys.
+        mLastRespawnPointTransform = new GameObject("VehicleStartPoint").transform;
+        mLastRespawnPointTransform.position = msPlayerVechicleGameObject.transform.position;
+        mLastRespawnPointTransform.rotation = msPlayerVechicleGameObject.transform.rotation;
     }
 
     /// <summary>

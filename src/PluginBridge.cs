@@ -34,15 +34,21 @@ public class PluginBridge : MonoBehaviour
     static public int updateGameDataCacheString(string data)
     {
         
-        // StringToHGlobalAnsi allocates unmanaged memory that is not released here.
-        return (updateGameDataCache(Marshal.StringToHGlobalAnsi(data)));
-       
+        // StringToHGlobalAnsi allocates unmanaged memory, released once the call returns.
+        IntPtr cacheData = Marshal.StringToHGlobalAnsi(data);
+        int result = updateGameDataCache(cacheData);
+        Marshal.FreeHGlobal(cacheData);
+        return result;
     }
     static public string updateJson(string json)
     {
        
-        // Returns null if the native call returns a null pointer.
-        return Marshal.PtrToStringAnsi(updateJson(Marshal.StringToHGlobalAnsi(json)));
+        // Returns null if the native call returns a null pointer. The reply is copied before the
+        // sent string is released.
+        IntPtr cacheData = Marshal.StringToHGlobalAnsi(json);
+        string reply = Marshal.PtrToStringAnsi(updateJson(cacheData));
+        Marshal.FreeHGlobal(cacheData);
+        return reply;
     }
     /// <summary>
     /// Cdecl must match the native side's calling convention or the stack is corrupted on callback.

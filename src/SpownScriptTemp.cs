@@ -36,9 +36,8 @@ public class SpownScriptTemp : MonoBehaviour
 
 			Camera_Menager.getInstance().SetCameraMode(CameraMode.MenuCamera);
 		}
-		// Return and the Start button fire once per press, but Backspace fires every frame it is
-		// held.
-		if (Input.GetKeyDown (KeyCode.Return) || Input.GetButtonDown("360_Start") || Input.GetKey(KeyCode.Backspace))
+		// Return, Backspace and the Start button fire once per press.
+		if (Input.GetKeyDown (KeyCode.Return) || Input.GetButtonDown("360_Start") || Input.GetKeyDown(KeyCode.Backspace))
 		{
 			GameObject GhostAction = GameObject.Find("BikeRecorderController");
 			ScrRecord lScrRecord = GhostAction.GetComponent<ScrRecord>();

@@ -745,6 +745,7 @@ public class bike_controller : MonoBehaviour
             s.max = g_BackWheelHingeJoint.angle;
             s.min = g_BackWheelHingeJoint.angle;
             g_BackWheelHingeJoint.limits = s;
+            g_BackWheelHingeJoint.useLimits = true;
             c_stab2 = 100;
             c_stab = 40;
             if(g_BackWheelGroundCollision.gr == 1f)

@@ -26,12 +26,12 @@ public class Focus1 : MonoBehaviour {
 		
 		
 	
-		// On a miss the hit point is set to (1,1,1), which is usually far away, so the focus falls
-		// back to 15 units ahead.
+		// On a miss the hit point is set to the far end of the ray, so the focus falls back to 15
+		// units ahead.
 		if (Physics.Raycast(start.position, direction,out hit, 2000 )) {
 			
 			}else{
-			hit.point=Vector3.one;
+			hit.point=start.position+direction*2000;
 			}
 			
 			if (Vector3.Distance(start.position,hit.point)>15)

@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.IO;
 using System.Reflection;
 using System.Runtime.InteropServices;
@@ -87,6 +88,30 @@ public class BridgeTests
 		Phone("ProcessJSONUpdate", "[" + Rotate30 + "," + bad + "]");
 		Assert.Contains(message, Assert.Single(Host.Exceptions).Message);
 		Assert.Equal(heading, bc.transform.localEulerAngles.y);
+	}
+
+	[Fact]
+	public void DotDecimalsReadTheSameUnderACommaLocaleAndABadVectorIsTheBindingsError()
+	{
+		CultureInfo culture = CultureInfo.CurrentCulture;
+		CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+		try
+		{
+			bike_controller bc = StartWithReply(Reply("1.5", "\"2\":\"true\""));
+			Assert.Equal(1.5f, Field<float>(bc, "i_forwardForceFromBike"));
+			Assert.Equal(12.5f, Field<float>(bc, "i_pull_distance"));
+			Phone("SetCameraPosition", "(1.5,2,3)");
+			Assert.Equal(1.5f, bc.MainCamera.transform.position.x, 3);
+			Phone("ProcessJSONUpdate", "[{\"type\":\"ForceCommand\",\"data\":{\"force\":\"2.5\"}}]");
+			Assert.Equal(2.5f, Field<float>(bc, "i_forwardForceFromBike"));
+			Game.AssertNoExceptions();
+			Phone("SetCameraPosition", "1,2");
+			Assert.Equal("ANDROID-UNITY BINDINGS EXCEPTION", Assert.IsType<UnityException>(Assert.Single(Host.Exceptions)).Message);
+		}
+		finally
+		{
+			CultureInfo.CurrentCulture = culture;
+		}
 	}
 
 	[Fact]

@@ -115,6 +115,24 @@ public class EffectsUtilsTests
 	}
 
 	[Fact]
+	public void MountainZoneThinsFogThenLetsItGo()
+	{
+		Game.Start();
+		GameObject mountains = Game.Find("MountainFog");
+		Collider rider = Game.Find("BikeBody").GetComponent<Collider>();
+		mountains.SendMessage("OnTriggerEnter", rider);
+		Host.RunFrames(100);
+		Assert.Equal(0.0002f, RenderSettings.fogDensity);
+		mountains.SendMessage("OnTriggerExit", rider);
+		Host.RunFrames(40);
+		Assert.Equal(0.0005f, RenderSettings.fogDensity);
+		RenderSettings.fogDensity = 0.01f;   // another zone's fog
+		Host.RunFrames(1);
+		Assert.Equal(0.01f, RenderSettings.fogDensity);
+		Game.AssertNoExceptions();
+	}
+
+	[Fact]
 	public void CrashEffectLivesUntilItsParticlesDieThenRemovesItself()
 	{
 		Game.Start();
@@ -141,6 +159,18 @@ public class EffectsUtilsTests
 		float yaw = walker.localEulerAngles.y;
 		Host.RunFrames(10);
 		Assert.Equal(yaw, walker.localEulerAngles.y, 1);
+		Game.AssertNoExceptions();
+	}
+
+	[Fact]
+	public void RightMouseTiltsTheViewNoFurtherThanSixtyDegrees()
+	{
+		Ride();
+		Transform look = Game.Find("CameraMouseLook").transform;
+		Host.SetMouseButton(1, true);
+		Host.SetAxis("Mouse Y", 1);
+		Host.RunFrames(100);
+		Assert.Equal(300f, look.localEulerAngles.x, 1);
 		Game.AssertNoExceptions();
 	}
 

@@ -127,11 +127,13 @@ public class FinishShareTests : IDisposable
 		Play("rider");
 		Assert.Contains(Host.GuiTexts, t => t.StartsWith("NOTE: You have Level 1"));
 		Finish(100);
+		Assert.Equal(7, PlayerPrefs.GetInt("Player_level"));   // (10000 + 1000) / 1500
+		Assert.Equal(1.1f, PlayerPrefs.GetFloat("maxvelocity"));
 		float votes = PlayerPrefs.GetFloat("votes_left");
 		Play("rider");
 		Assert.DoesNotContain(Host.GuiTexts, t => t.StartsWith("NOTE: You have Level 1"));
 		Finish(100);
-		Assert.Equal(votes + 1, PlayerPrefs.GetFloat("votes_left"), 2);   // the finish's vote, no level-up again
+		Assert.Equal(votes + 1 + 4 * (11000f / 1500 - 7), PlayerPrefs.GetFloat("votes_left"), 2);   // the finish's vote and the gap above the kept level 7, not from level 1 again
 		Game.AssertNoExceptions();
 	}
 

@@ -88,6 +88,22 @@ public class RideTests
 	}
 
 	[Fact]
+	public void WithoutTheMenuEveryCrashRebuildsTheBikeAndReappliesTheCameras()
+	{
+		Game.Start("<config><ShowMenu value=\"No\"/></config>");   // no track is chosen: the vehicle's own place is the respawn point
+		string cameras = ActiveCameras();
+		for (int crash = 0; crash < 2; crash++)
+		{
+			var bc = Game.Get<bike_controller>();
+			bc.g_FrontSuspensionBodyPhx.velocity = new Vector3(0, -30, 0);
+			Host.RunFrames(153);
+			Assert.True(bc == null, "the crashed bike is gone");
+			Assert.Equal(cameras, ActiveCameras());
+		}
+		Game.AssertNoExceptions();
+	}
+
+	[Fact]
 	public void RespawnKeyDumpsRideAndPutsBikeBackAtRest()
 	{
 		var bc = Play();
@@ -145,6 +161,7 @@ public class RideTests
 		Host.SetAxis(axis, 1);
 		Host.RunFrames(10);
 		Assert.Equal(locked ? 0.2f : 150f, bc.g_BackWheelPhxMat.dynamicFriction);
+		Assert.Equal(locked, bc.g_BackWheelBodyPhx.GetComponent<HingeJoint>().useLimits);
 		Game.AssertNoExceptions();
 	}
 
