@@ -18,6 +18,12 @@ public class UtilsTests
 		return go.GetComponent<Events>();
 	}
 
+	// The ids the shared creator holds.
+	static System.Collections.IDictionary HeldIds()
+	{
+		return (System.Collections.IDictionary)typeof(UIDCreator).GetField("m_activeUIDS", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(UIDCreator.Instance);
+	}
+
 	[Fact]
 	public void EventsReachTheParentIdsAreUniqueAndLogReachesUnitysLog()
 	{
@@ -35,7 +41,7 @@ public class UtilsTests
 		Events.Instance.Raise(new Ping());
 		Assert.Equal(111, heard);
 		string uid = UIDCreator.GetUID("Button", child);
-		Assert.True(((System.Collections.IDictionary)typeof(UIDCreator).GetField("m_activeUIDS", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(UIDCreator.Instance)).Contains(uid));
+		Assert.True(HeldIds().Contains(uid));
 		Log.msg(LOGGING_CHANNEL.GAME, LOGGING_PRIORITY.LOW, "hello");
 		Log.warn(LOGGING_CHANNEL.CORE, LOGGING_PRIORITY.HIGH, "careful");
 		Log.assert(false, "broken");
@@ -105,7 +111,7 @@ public class UtilsTests
 		new GameObject("UIDs", typeof(UIDCreator));
 		string uid = NamedComponentsUid();
 		Assert.StartsWith("Speed", uid);
-		var held = (System.Collections.IDictionary)typeof(UIDCreator).GetField("m_activeUIDS", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(UIDCreator.Instance);
+		var held = HeldIds();
 		Assert.True(held.Contains(uid));
 		GC.Collect();
 		GC.WaitForPendingFinalizers();
