@@ -104,7 +104,7 @@ public class DebugScreen : MonoBehaviour {
 			}
 		}
 
-		timeleft -= (float)Time.deltaTime;
+		timeleft -= Time.deltaTime;
 		
 		// fps1 is the mean of timeScale/deltaTime over updateInterval. For example, 90 frames at
 		// 1/60 s give 60. Paused frames add 0.
@@ -116,7 +116,7 @@ public class DebugScreen : MonoBehaviour {
 		if(fps22 > fps3){fps22=fps3; }
 		
 		// Interval ended - update GUI text and start new interval
-        if( (double)timeleft <= 0.0f )
+        if( timeleft <= 0.0f )
 		{
 				fps1 = accum / frames;
 				
@@ -148,7 +148,7 @@ public class DebugScreen : MonoBehaviour {
 		foreach ( KeyValuePair<string, object> item in debug)
 		{
 			// Each value must convert to float, or Convert throws.
-			float dta1=(float) (Convert.ToSingle(item.Value));
+			float dta1=Convert.ToSingle(item.Value);
 			GUILayout.Label(item.Key + ": "   + dta1.ToString("F2"  )  + "  |||    (" + item.Value.ToString() + ")" , new GUILayoutOption[0]);
 		}
 		

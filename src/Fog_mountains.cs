@@ -18,8 +18,7 @@ public class Fog_mountains : MonoBehaviour
 
           // Step 0.0001 per frame reaches 0.0002 quickly from typical densities.
           RenderSettings.fogDensity=Mathf.MoveTowards(RenderSettings.fogDensity, 0.0002f, 0.0001f);
-			var colo = new Color(Mathf.MoveTowards(RenderSettings.fogColor.r, 0.4784f, 0.01f), Mathf.MoveTowards(RenderSettings.fogColor.g, 0.5764f, 0.01f), Mathf.MoveTowards(RenderSettings.fogColor.b, 0.6627f, 0.01f), Mathf.MoveTowards(RenderSettings.fogColor.a, 1f, 0.01f));
-			RenderSettings.fogColor = colo;
+			RenderSettings.fogColor = new Color(Mathf.MoveTowards(RenderSettings.fogColor.r, 0.4784f, 0.01f), Mathf.MoveTowards(RenderSettings.fogColor.g, 0.5764f, 0.01f), Mathf.MoveTowards(RenderSettings.fogColor.b, 0.6627f, 0.01f), Mathf.MoveTowards(RenderSettings.fogColor.a, 1f, 0.01f));
 		}
 		
 		else if (inbunker == 2)

@@ -749,19 +749,19 @@ public class Interface : MonoBehaviour {
         
         // Slider ranges bound each value from the UI only. Values loaded elsewhere are not clamped
         // here.
-        bfcar1.haldle_sens1 = GUI.HorizontalSlider(new Rect(225, 50,100, 8), (float)bfcar1.haldle_sens1, 0.5f, 3.0f);
+        bfcar1.haldle_sens1 = GUI.HorizontalSlider(new Rect(225, 50,100, 8), bfcar1.haldle_sens1, 0.5f, 3.0f);
 
         GUI.Label(new Rect(350, 50, 150, 30), "HndlbarSENS: "+(bfcar1.haldle_sens1).ToString("F1")); 
 
         GUI.Label(new Rect(350, 70, 700, 200), "CameraTurn"); 
-        bfcar1.CamTurn = GUI.HorizontalSlider(new Rect(225,70,100,8),(float)bfcar1.CamTurn, -15F, 15F);
+        bfcar1.CamTurn = GUI.HorizontalSlider(new Rect(225,70,100,8),bfcar1.CamTurn, -15F, 15F);
 
         
         GUI.Label(new Rect(350, 100, 700, 200), "FORK:"); 
-        bfcar1.fork_spring1 = GUI.HorizontalSlider(new Rect(225, 125,100, 8), (float)bfcar1.fork_spring1, 5f, 280f);
+        bfcar1.fork_spring1 = GUI.HorizontalSlider(new Rect(225, 125,100, 8), bfcar1.fork_spring1, 5f, 280f);
         GUI.Label(new Rect(350, 125, 100, 30), "Spring: "+bfcar1.fork_spring1); 
 
-        bfcar1.fork_damping1 = GUI.HorizontalSlider(new Rect(225, 155,100, 8), (float)bfcar1.fork_damping1, 0.05f, 5.8f);
+        bfcar1.fork_damping1 = GUI.HorizontalSlider(new Rect(225, 155,100, 8), bfcar1.fork_damping1, 0.05f, 5.8f);
         GUI.Label(new Rect(350, 155, 100, 30), "Damper: "+(bfcar1.fork_damping1).ToString("F2")); 
 
         if (GUI.Button(new Rect(350, 175, 100, 40),
