@@ -21,7 +21,7 @@ public class CamReplay : MonoBehaviour
 	public Transform cameraR;
 	public Transform Bike1;
 	
-	private int tt =0;
+	private int camNum =0;
 	
 	public float MinDistance = 150000;
 	public bool walkIsSet = false;
@@ -52,10 +52,10 @@ public class CamReplay : MonoBehaviour
 				
 				CamPlacesLocator[ii]=cplaces[ii].GetComponent<Transform>().transform;
 			
-				var cplaces3 = cplaces[ii].GetComponentsInChildren<Transform>();
-				foreach(Transform cplaces4 in cplaces3){
-					if(cplaces4.name == "Box"){
-						CamPlaces[ii]=cplaces4;
+				var children = cplaces[ii].GetComponentsInChildren<Transform>();
+				foreach(Transform child in children){
+					if(child.name == "Box"){
+						CamPlaces[ii]=child;
 						}
 					}
 					
@@ -70,11 +70,11 @@ public class CamReplay : MonoBehaviour
 				
 			
 			// Spot markers stay hidden unless ShowCameras or UpdateCam turns them on.
-			var cplaces4a = gameObject.GetComponentsInChildren<Renderer>(true); // include inactive objects
+			var renderers = gameObject.GetComponentsInChildren<Renderer>(true); // include inactive objects
 				 
-            foreach(Renderer cplaces5 in cplaces4a)
+            foreach(Renderer rend in renderers)
             {
-                cplaces5.renderer.enabled = false;
+                rend.renderer.enabled = false;
             }
 				
 			
@@ -92,7 +92,7 @@ public class CamReplay : MonoBehaviour
     	}	
     	
     	if(PlayerPrefs.GetInt("save_cam_num") ==1){
-    				tt =PlayerPrefs.GetInt("Cam_Num",tt); 
+    				camNum =PlayerPrefs.GetInt("Cam_Num",camNum); 
     	}			
     	
 		
@@ -101,23 +101,23 @@ public class CamReplay : MonoBehaviour
 	void Update()
 	{
 		UpdateCam();
-		if(Input.GetKeyDown(KeyCode.RightArrow)) {tt++;PlayerPrefs.SetInt("Cam_Num",tt); }
-		if(Input.GetKeyDown(KeyCode.LeftArrow)) {tt--;PlayerPrefs.SetInt("Cam_Num",tt);}
+		if(Input.GetKeyDown(KeyCode.RightArrow)) {camNum++;PlayerPrefs.SetInt("Cam_Num",camNum); }
+		if(Input.GetKeyDown(KeyCode.LeftArrow)) {camNum--;PlayerPrefs.SetInt("Cam_Num",camNum);}
 		// The arrow keys wrap the index, so going left from 0 lands on the last spot.
-		if(tt<0) {tt=CamPlaces.Length-1;}
-		if(tt>CamPlaces.Length-1) {tt=0;}		
-		tt = Mathf.Clamp(tt,0,CamPlaces.Length-1);
+		if(camNum<0) {camNum=CamPlaces.Length-1;}
+		if(camNum>CamPlaces.Length-1) {camNum=0;}		
+		camNum = Mathf.Clamp(camNum,0,CamPlaces.Length-1);
 	}
 	
 	
 	void FixedUpdate() {
 				
-		tt = Mathf.Clamp(tt,0,CamPlaces.Length-1);
+		camNum = Mathf.Clamp(camNum,0,CamPlaces.Length-1);
 		
 		
-		cameraR.transform.rotation = Quaternion.Slerp(cameraR.transform.rotation, CamPlaces[tt].transform.rotation, (float)(Time.deltaTime*55.0f));
+		cameraR.transform.rotation = Quaternion.Slerp(cameraR.transform.rotation, CamPlaces[camNum].transform.rotation, Time.deltaTime*55.0f);
 		// The camera sits 5 units above the chosen spot.
-		cameraR.position = new Vector3(CamPlaces[tt].position.x, CamPlaces[tt].position.y+5, CamPlaces[tt].position.z);
+		cameraR.position = new Vector3(CamPlaces[camNum].position.x, CamPlaces[camNum].position.y+5, CamPlaces[camNum].position.z);
 		
 	}
 	
@@ -132,11 +132,11 @@ public class CamReplay : MonoBehaviour
 	if(bfcar1.FilmDirector==1)
 	{
 	
-    var cplaces4a = gameObject.GetComponentsInChildren<Renderer>(true); // include inactive objects
+    var renderers = gameObject.GetComponentsInChildren<Renderer>(true); // include inactive objects
 				 
-            foreach(Renderer cplaces5 in cplaces4a)
+            foreach(Renderer rend in renderers)
             {
-                cplaces5.renderer.enabled = true;
+                rend.renderer.enabled = true;
             }
             
             
@@ -146,7 +146,7 @@ public class CamReplay : MonoBehaviour
  	}
 	
 	
-	cameraR.position = new Vector3(CamPlaces[tt].position.x, CamPlaces[tt].position.y+5, CamPlaces[tt].position.z);
+	cameraR.position = new Vector3(CamPlaces[camNum].position.x, CamPlaces[camNum].position.y+5, CamPlaces[camNum].position.z);
 	
 
 	// With save_cam_num on, the spot the arrow keys chose holds.
@@ -160,7 +160,7 @@ public class CamReplay : MonoBehaviour
 				if (Vector3.Distance(CamPlacesLocator[k1].position,Bike1.position) < MinDistance){
 					MinDistance = Vector3.Distance(CamPlacesLocator[k1].position,Bike1.position);
 	                bfcar1.ReplayModeCamPlace = k1;
-	                tt = k1;                  
+	                camNum = k1;                  
             }
         }
         
@@ -170,21 +170,21 @@ public class CamReplay : MonoBehaviour
 	
 	public void ShowCameras() 
 	{
-    var cplaces4a = gameObject.GetComponentsInChildren<Renderer>(true); // include inactive objects
+    var renderers = gameObject.GetComponentsInChildren<Renderer>(true); // include inactive objects
 				 
-            foreach(Renderer cplaces5 in cplaces4a)
+            foreach(Renderer rend in renderers)
             {
-                cplaces5.renderer.enabled = true;
+                rend.renderer.enabled = true;
             }
 	}
 	
 	public void HideCameras() 
 	{
-    	var cplaces4a = gameObject.GetComponentsInChildren<Renderer>(true); // include inactive objects
+    	var renderers = gameObject.GetComponentsInChildren<Renderer>(true); // include inactive objects
 				 
-            foreach(Renderer cplaces5 in cplaces4a)
+            foreach(Renderer rend in renderers)
             {
-                cplaces5.renderer.enabled = false;
+                rend.renderer.enabled = false;
             }
 	}
 }

@@ -17,7 +17,7 @@ public class LOD2 : MonoBehaviour
     {
         // to prevent all objects calling CheckLOD() on the same frame
         float random = Random.Range(0f, updateInterval);
-        float b = Vector3.Distance(transform.position, Camera.main.transform.position);
+        float distance = Vector3.Distance(transform.position, Camera.main.transform.position);
         
         InvokeRepeating("CheckLOD", random, updateInterval);
     }

@@ -30,7 +30,7 @@ public class MouseLook1 : MonoBehaviour {
         void Update ()
         {
 		
-		bool kh5=true;
+		bool byMouse=true;
 		
 		if (Application.platform != RuntimePlatform.Android){
         
@@ -74,7 +74,7 @@ public class MouseLook1 : MonoBehaviour {
 			
 			// Recentring happens when the countdown runs out, either after a mouse look when
 			// return1 is set or after a look-back.
-			if (t1<1 && mouse1==kh5 && return1)
+			if (t1<1 && mouse1==byMouse && return1)
 			{
 			t1=0;
 			
@@ -82,7 +82,7 @@ public class MouseLook1 : MonoBehaviour {
             rotationY1 = 0;
 			}
 			
-			if (t1<1 && mouse1!=kh5)
+			if (t1<1 && mouse1!=byMouse)
 			{
 			t1=0;
 			

@@ -66,8 +66,8 @@ public class MultiLoader : MonoBehaviour
 	bool published = false;
 	bool altPlayersDownloaded = false;
 	String myText = " ";
-	string data1= "NewPlayer";
-    string data1Check = "NewPlayer";
+	string rideName= "NewPlayer";
+    string rideNameCheck = "NewPlayer";
 
 	public int vote1 = 0;
 
@@ -131,18 +131,18 @@ public class MultiLoader : MonoBehaviour
 		SkyWalker = PlayerPrefs.GetInt("SkyWalker");
 		FilmDirector = PlayerPrefs.GetInt("FilmDirector");
 
-		// With no stored ride name, a random "name surname" pair is proposed. data1Check keeps the
+		// With no stored ride name, a random "name surname" pair is proposed. rideNameCheck keeps the
 		// starting value so that only a name the player edits is saved.
 		if (PlayerPrefs.GetString("PlayerMain_Const_Name") == string.Empty) 
 		{
 			string[] names = {"Bill",  "John",  "Robert",  "Henry","Crazy",  "Mad",  "Brian",  "JACK","Insane",  "MARTIN",  "Incredible",  "Awesome",  "Ultra",  "Unbelievable",  "Casimir",  "Extreme",  "Mister",  "Lord",  "Big",  "Strange"};
 			string[] surnames = {"Bike", "Insane", "Arbuz", "Ride", "Freeride","Table",  "Internet",  "CyberMegaAss", "SIMPSON",  "Crazy",  "Pepper",  "Box",  "Whell",  "RICHARDSON",  "BUTLER",  "THOMAS",  "Flyer", "Superman", "Spiderman",  "Chicken"};
-			data1 =  names [UnityEngine.Random.Range(0, names.Length)] +" "+ surnames [UnityEngine.Random.Range(0, surnames.Length)];
+			rideName =  names [UnityEngine.Random.Range(0, names.Length)] +" "+ surnames [UnityEngine.Random.Range(0, surnames.Length)];
 		} else 
 		{
-			data1 = PlayerPrefs.GetString("PlayerMain_Const_Name");
+			rideName = PlayerPrefs.GetString("PlayerMain_Const_Name");
 		}
-        data1Check = data1;
+        rideNameCheck = rideName;
 	}
 	/// <summary>
 	/// Drives the GUI animations. pong1 moves between about 0.2 and 1 at one unit per second and is
@@ -500,18 +500,18 @@ public void UploadVote()
 		form.AddField("replayName", fileName);
 
 		// Splitting on spaces and joining the pieces again removes every space from the ride name
-		// before it is sent. "Crazy Bike" becomes "CrazyBike", and data1 itself is left changed.
-		String[] names = data1.Split (new Char [] {' '});
-		data1 = string.Empty;
+		// before it is sent. "Crazy Bike" becomes "CrazyBike", and rideName itself is left changed.
+		String[] names = rideName.Split (new Char [] {' '});
+		rideName = string.Empty;
 		for (int i = 0; i < names.Length; i++) 
 		{
 			if (names[i] != " ")
 			{
-				data1 += names[i];
+				rideName += names[i];
 			}
 		}
 
-		form.AddField("playerName", data1);
+		form.AddField("playerName", rideName);
 		form.AddField("playerIndex", playerIndex);
 		form.AddBinaryData("file", levelData, fileName, "text/xml");
 
@@ -627,7 +627,7 @@ public void UploadVote()
 
 
 			// The level is (score + 1000) / 1500, kept fractional. A score of 10000 gives 7.33.
-			float Player_Level = (float)(scorex1 + 1000) / (float)(1500);
+			float Player_Level = (float)(scorex1 + 1000) / 1500f;
 				if (Player_Level > current_Player_level)
 				{
 					// The reward uses the fractional gap. Going from level 1 to 7.33 adds 25.33
@@ -717,15 +717,15 @@ public void UploadVote()
                         if (PRbuttonShow == true)
                         {
 							GUI.Label(new Rect(650, 180, 250, 30), "Enter Ride name");
-							data1 = GUI.TextField(new Rect(650, 200, 250, 30), data1, 46);
+							rideName = GUI.TextField(new Rect(650, 200, 250, 30), rideName, 46);
 							// Publishing needs a non-empty name. The button hides itself after one
 							// press, so each results screen uploads at most once.
-							if (GUI.Button(new Rect(650, 240, 200, 50), new GUIContent(PublishRide, PublishTooltip), GUIStyle6) && data1 != string.Empty)
+							if (GUI.Button(new Rect(650, 240, 200, 50), new GUIContent(PublishRide, PublishTooltip), GUIStyle6) && rideName != string.Empty)
 							{
                                 PRbuttonShow = false;
-                                if (data1Check != data1)
+                                if (rideNameCheck != rideName)
                                 {
-                                    PlayerPrefs.SetString("PlayerMain_Const_Name", data1);
+                                    PlayerPrefs.SetString("PlayerMain_Const_Name", rideName);
                                 }
 
 								ScrRecord1.Dump ();

@@ -26,14 +26,14 @@ public class Stone_collision : MonoBehaviour {
 	void OnCollisionStay (Collision collision) {
 		
 		// Loudness follows the summed impact force scaled by mass.
-		double vv = collision.impactForceSum.magnitude*0.02*rigidbody.mass*0.05;
+		double loudness = collision.impactForceSum.magnitude*0.02*rigidbody.mass*0.05;
 		
 		// A 100 kg stone needs a speed above 1 m/s, since 100 × 0.05 × v must exceed 5.
 		if(rigidbody.velocity.magnitude*rigidbody.mass*0.05*multiplier > 5F && played > 4F){
 			
 			audio.minDistance = Mathf.Clamp(rigidbody.mass*rigidbody.velocity.magnitude*0.0025F,2F,45F);
 			
-			audio.volume = (float)(vv*multiplier);
+			audio.volume = (float)(loudness*multiplier);
 			
 			audio.pitch = Random.Range(0.35F,2F);
 			

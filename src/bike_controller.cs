@@ -402,18 +402,18 @@ public class bike_controller : MonoBehaviour
         }
         // The rear hinge is unlocked every step; Set_Brakes1 may then pin it to its current angle
         // to lock the wheel during a hard brake.
-        JointLimits s = g_BackWheelHingeJoint.limits;
-        s.max = 0;
-        s.min = 0;
-        g_BackWheelHingeJoint.limits = s;
+        JointLimits limits = g_BackWheelHingeJoint.limits;
+        limits.max = 0;
+        limits.min = 0;
+        g_BackWheelHingeJoint.limits = limits;
         g_BackWheelHingeJoint.useLimits = false;
 
-        SoftJointLimit dm = ForkSpringConfigurableJoint.linearLimit;
+        SoftJointLimit forkLimit = ForkSpringConfigurableJoint.linearLimit;
         // Fork spring stiffness follows the fork compression measured in the last CrashTest,
         // limited to 45..180; for example a shift of 0.3 gives 120.
-        dm.spring = Mathf.Clamp(s_forkShift * 400, 45, 180);
-        dm.damper = 0.16f;
-        ForkSpringConfigurableJoint.linearLimit = dm;
+        forkLimit.spring = Mathf.Clamp(s_forkShift * 400, 45, 180);
+        forkLimit.damper = 0.16f;
+        ForkSpringConfigurableJoint.linearLimit = forkLimit;
         Vector3 frLbox = frameBox.transform.localPosition;
         // Above 20 units the frame box is raised and switched off, and below that it is lowered
         // and turned back on.
@@ -639,11 +639,10 @@ public class bike_controller : MonoBehaviour
                 Mathf.MoveTowards(g_fAdditionalIncline, 0, 2f);
         if(i_tiltFromBike != 0)
         {
-            float crSpeed = f_bikeSpeed;
             // Bike tilt input gives a lean that fades with speed and reaches zero at 130 units.
             // For example, at 32.5 units t = 0.25, and the lean is 2 * tilt * 0.5. TiltFromBike
             // always stores 0, so this branch is never taken.
-            float t = crSpeed / 130;
+            float t = f_bikeSpeed / 130;
             t = Mathf.Clamp(t, 0, 1);
             g_fAdditionalIncline = 2 *  i_tiltFromBike * (1 - Mathf.Sqrt(t));
         }
@@ -741,10 +740,10 @@ public class bike_controller : MonoBehaviour
             g_BackWheelPhxMat.dynamicFriction = 0.2f;
             g_BackWheelPhxMat.staticFriction = 4;
             g_GlobalPhxMat.staticFriction = 2;
-            JointLimits s = g_BackWheelHingeJoint.limits;
-            s.max = g_BackWheelHingeJoint.angle;
-            s.min = g_BackWheelHingeJoint.angle;
-            g_BackWheelHingeJoint.limits = s;
+            JointLimits limits = g_BackWheelHingeJoint.limits;
+            limits.max = g_BackWheelHingeJoint.angle;
+            limits.min = g_BackWheelHingeJoint.angle;
+            g_BackWheelHingeJoint.limits = limits;
             g_BackWheelHingeJoint.useLimits = true;
             c_stab2 = 100;
             c_stab = 40;
@@ -799,23 +798,23 @@ public class bike_controller : MonoBehaviour
 
     void AccelerateBackWheel (float direction)
     {
-        float forwardA = 15;
-        float backwardsA = 25;
-        float backwardsLimit = 4;
-        float forwardLimit = 1;
-        float localVelocity = 0;
+        float backwardsA = 15;
+        float forwardA = 25;
+        float forwardLimit = 4;
+        float backwardsLimit = 1;
+        float torque = 0;
         if (direction < 0)
         {
             // Torque falls with speed. Forward (direction -1) starts at 172 * 25 * 4 = 17200 at
             // rest, which is 17200 / 9 ≈ 1911 at speed 20. The 0.0961 scales this into the wheel's
             // torque units.
-            localVelocity = 172 * direction * backwardsA * backwardsLimit / (1 + f_bikeSpeed * 0.4f * backwardsLimit);
+            torque = 172 * direction * forwardA * forwardLimit / (1 + f_bikeSpeed * 0.4f * forwardLimit);
         }
         if (direction > 0)
         {
-            localVelocity = 172 * direction * forwardA * forwardLimit / (1 + f_bikeSpeed * 0.4f * forwardLimit);
+            torque = 172 * direction * backwardsA * backwardsLimit / (1 + f_bikeSpeed * 0.4f * backwardsLimit);
         }
-        g_BackWheelBodyPhx.AddRelativeTorque(0, localVelocity * 0.0961f, 0);
+        g_BackWheelBodyPhx.AddRelativeTorque(0, torque * 0.0961f, 0);
     }
 
     void ProcessedBalanceInput()
@@ -1050,18 +1049,18 @@ public class bike_controller : MonoBehaviour
         }
 
         float incline = BikeBodyPhx.rigidbody.transform.localEulerAngles.z - a_normGroundZ + g_fAdditionalIncline ;
-        float milz = 0.017453292f * incline;
+        float inclineRad = Mathf.Deg2Rad * incline;
 
         // A sine spring on the lean error plus a damper on the roll rate; both are scaled by
         // c_stab2, so stabilisation fades out as c_stab2 drops in the air.
         fc_rollStab -= 
-            Mathf.Sin(milz)
+            Mathf.Sin(inclineRad)
             * 5 * c_stab2 * 0.001f * c_stab;
 
         fc_rollStab += a_bikeZVel * 15 * 0.1f * c_stab2 * 0.01f;
 
         a_bikeIncline =
-            Mathf.Sin(0.017453292f * (BikeBodyPhx.rigidbody.transform.localEulerAngles.z - a_normGroundZ));
+            Mathf.Sin(Mathf.Deg2Rad * (BikeBodyPhx.rigidbody.transform.localEulerAngles.z - a_normGroundZ));
 
         if(f_bikeSpeed > 14)
         {
@@ -1162,13 +1161,13 @@ public class bike_controller : MonoBehaviour
 
         if (anyFrameG && f_pitchInput < 0)
         {
-            float fT = BikeBodyPhx.rigidbody.transform.localEulerAngles.x;
-            if (fT < 180) fT += 360;
+            float pitchAngle = BikeBodyPhx.rigidbody.transform.localEulerAngles.x;
+            if (pitchAngle < 180) pitchAngle += 360;
             // Back pitch is weakened near the backflip limit. The nose-up angle is held between
             // 300 and a bound that falls with speed (360 - up to 55), so the factor runs from 0.1
             // at 300 to 1.2 at 360.
             float limitBackflip = (360 - Mathf.Clamp(f_bikeSpeed * 0.25f, 0, 55));
-            float angleControllPitch = 1.2f * ((Mathf.Clamp(fT, 300, limitBackflip) - 295) / 60);
+            float angleControllPitch = 1.2f * ((Mathf.Clamp(pitchAngle, 300, limitBackflip) - 295) / 60);
             BikeBodyPhx.AddRelativeTorque(
                     1953f * (f_pitchInput * 1) * angleControllPitch,
                     0,
@@ -1346,17 +1345,17 @@ public class bike_controller : MonoBehaviour
                 for (int i = 0; i < components.Length; i++)
                 {
                     var cj = components[i].GetComponent<CharacterJoint>();
-                    SoftJointLimit aj = cj.highTwistLimit;
-                    SoftJointLimit bj = cj.lowTwistLimit;
-                    SoftJointLimit cj1 = cj.swing1Limit;
+                    SoftJointLimit highTwist = cj.highTwistLimit;
+                    SoftJointLimit lowTwist = cj.lowTwistLimit;
+                    SoftJointLimit swing1 = cj.swing1Limit;
 
-                    aj.spring = 10;
-                    bj.spring = 10;
-                    cj1.spring = 15;
+                    highTwist.spring = 10;
+                    lowTwist.spring = 10;
+                    swing1.spring = 15;
 
-                    cj.highTwistLimit = aj;
-                    cj.lowTwistLimit = bj;
-                    cj.swing1Limit = cj1;
+                    cj.highTwistLimit = highTwist;
+                    cj.lowTwistLimit = lowTwist;
+                    cj.swing1Limit = swing1;
                 }
 
                 // With a very large fork compression the front hinge gets a break force of 1, so

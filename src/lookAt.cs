@@ -17,7 +17,7 @@ void Start () {
 		Quaternion rotation = Quaternion.LookRotation (target.position - transform.position);
 		// The zoom change per physics step uses deltaTime, which inside FixedUpdate equals the
 		// fixed timestep.
-		double koris1=14f*Time.deltaTime;
+		double zoomStep=14f*Time.deltaTime;
 			
 			
 			aaa.fieldOfView+=(float)aaafovplus;
@@ -27,15 +27,15 @@ void Start () {
 			aaafovplus=0;
 			}
 			// The zoom eases off before this step's scroll is added, so scrolling keeps it going.
-			aaafovplus= Mathf.MoveTowards((float)aaafovplus,0,(float)koris1);
+			aaafovplus= Mathf.MoveTowards((float)aaafovplus,0,(float)zoomStep);
 			if (Input.GetAxis("Mouse ScrollWheel")<0&& aaa.fieldOfView<125)
 			{
-			aaafovplus+= koris1;
+			aaafovplus+= zoomStep;
 			
 			}
 			if (Input.GetAxis("Mouse ScrollWheel")>0&& aaa.fieldOfView>10)
 			{
-			aaafovplus-= koris1;
+			aaafovplus-= zoomStep;
 			}
 			aaafovplus= Mathf.Clamp((float)aaafovplus,-2,2);
 			

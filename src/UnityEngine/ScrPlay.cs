@@ -54,84 +54,82 @@ public class TrData1
     /// Appends exactly one entry to each of the six lists, which keeps them the same length. Any
     /// new list must be appended here too.
     /// </summary>
-    public void AddPoint1(Vector3 item1, Quaternion item2, Vector3 item3, Vector3 item4, Quaternion item5, float blnc1)
+    public void AddPoint1(Vector3 position, Quaternion rotation, Vector3 wheelPos, Vector3 wheelFPos, Quaternion control, float blnc1)
     {
-        Vector1 v1 = new Vector1();
-        Vector1q q1 = new Vector1q();
-        Vector1 v3 = new Vector1();
-        Vector1 v4 = new Vector1();
-        Vector1q q2 = new Vector1q();
-        v1.x = item1.x;
-        v1.y = item1.y;
-        v1.z = item1.z;
-        q1.x = item2.x;
-        q1.y = item2.y;
-        q1.z = item2.z;
-        q1.w = item2.w;
-        v3.x = item3.x;
-        v3.y = item3.y;
-        v3.z = item3.z;
-        v4.x = item4.x;
-        v4.y = item4.y;
-        v4.z = item4.z;
-        q2.x = item5.x;
-        q2.y = item5.y;
-        q2.z = item5.z;
-        q2.w = item5.w;
+        Vector1 pos1 = new Vector1();
+        Vector1q rot1 = new Vector1q();
+        Vector1 wPos1 = new Vector1();
+        Vector1 wfPos1 = new Vector1();
+        Vector1q control1 = new Vector1q();
+        pos1.x = position.x;
+        pos1.y = position.y;
+        pos1.z = position.z;
+        rot1.x = rotation.x;
+        rot1.y = rotation.y;
+        rot1.z = rotation.z;
+        rot1.w = rotation.w;
+        wPos1.x = wheelPos.x;
+        wPos1.y = wheelPos.y;
+        wPos1.z = wheelPos.z;
+        wfPos1.x = wheelFPos.x;
+        wfPos1.y = wheelFPos.y;
+        wfPos1.z = wheelFPos.z;
+        control1.x = control.x;
+        control1.y = control.y;
+        control1.z = control.z;
+        control1.w = control.w;
         xbalance.Add(blnc1);
-        RayPos1.Add(v1);
-        RayRot1.Add(q1);
-        RayWPos1.Add(v3);
-        RayWFPos1.Add(v4);
-        RayControl1.Add(q2);
+        RayPos1.Add(pos1);
+        RayRot1.Add(rot1);
+        RayWPos1.Add(wPos1);
+        RayWFPos1.Add(wfPos1);
+        RayControl1.Add(control1);
     }
     public Vector3 GetPos1(int i)
     {
-        Vector3 item1 = new Vector3();
-        item1.x = RayPos1[i].x;
-        item1.y = RayPos1[i].y;
-        item1.z = RayPos1[i].z;
-        return item1;
+        Vector3 pos = new Vector3();
+        pos.x = RayPos1[i].x;
+        pos.y = RayPos1[i].y;
+        pos.z = RayPos1[i].z;
+        return pos;
     }
     public Quaternion GetRot1(int i)
     {
-        Quaternion item1 = new Quaternion();
-        item1.x = RayRot1[i].x;
-        item1.y = RayRot1[i].y;
-        item1.z = RayRot1[i].z;
-        item1.w = RayRot1[i].w;
-        return item1;
+        Quaternion rot = new Quaternion();
+        rot.x = RayRot1[i].x;
+        rot.y = RayRot1[i].y;
+        rot.z = RayRot1[i].z;
+        rot.w = RayRot1[i].w;
+        return rot;
     }
     public Vector3 GetWPos1(int i)
     {
-        Vector3 item1 = new Vector3();
-        item1.x = RayWPos1[i].x;
-        item1.y = RayWPos1[i].y;
-        item1.z = RayWPos1[i].z;
-        return item1;
+        Vector3 wPos = new Vector3();
+        wPos.x = RayWPos1[i].x;
+        wPos.y = RayWPos1[i].y;
+        wPos.z = RayWPos1[i].z;
+        return wPos;
     }
     public Vector3 GetWFPos1(int i)
     {
-        Vector3 item1 = new Vector3();
-        item1.x = RayWFPos1[i].x;
-        item1.y = RayWFPos1[i].y;
-        item1.z = RayWFPos1[i].z;
-        return item1;
+        Vector3 wfPos = new Vector3();
+        wfPos.x = RayWFPos1[i].x;
+        wfPos.y = RayWFPos1[i].y;
+        wfPos.z = RayWFPos1[i].z;
+        return wfPos;
     }
     public Quaternion GetControl1(int i)
     {
-        Quaternion item1 = new Quaternion();
-        item1.x = RayControl1[i].x;
-        item1.y = RayControl1[i].y;
-        item1.z = RayControl1[i].z;
-        item1.w = RayControl1[i].w;
-        return item1;
+        Quaternion control = new Quaternion();
+        control.x = RayControl1[i].x;
+        control.y = RayControl1[i].y;
+        control.z = RayControl1[i].z;
+        control.w = RayControl1[i].w;
+        return control;
     }
     public float GetBalance(int i)
     {
-        float item1 = 0f;
-        item1 = xbalance[i];
-        return item1;
+        return xbalance[i];
     }
 }
 

@@ -62,10 +62,10 @@ namespace Shared.Utils
 
             // Create the capture delegate. Generic event type is cast to GameEvent -
             // moving from compile time checking to runtime checking.
-            EventDelegate temp = (GameEvent e) => { del((T)e); };
+            EventDelegate internalDelegate = (GameEvent e) => { del((T)e); };
             // The wrapper is stored under the original delegate so RemoveListener can find the
             // exact instance that was combined in.
-            delegateLookup[del] = temp;	// Add to the lookup for later unregistering
+            delegateLookup[del] = internalDelegate;	// Add to the lookup for later unregistering
 
             // And finally, if no delegate is stored yet then no one has registered for this event type
             // So our hash needs a new entry. Otherwise we just add to the delegate.
@@ -74,11 +74,11 @@ namespace Shared.Utils
             {
                 // Delegates are immutable; the combined result must be written back or the new
                 // listener is lost.
-                delegates[typeof(T)] = dels += temp;
+                delegates[typeof(T)] = dels += internalDelegate;
             }
             else
             {
-                delegates[typeof(T)] = temp;
+                delegates[typeof(T)] = internalDelegate;
             }
         }
 

@@ -79,12 +79,12 @@ namespace Shared.Utils
 			// Keys are collected first because removing entries while enumerating a Dictionary
 			// throws.
 			List<string> expiredUIDS = new List<string>();
-			foreach ( KeyValuePair<string,WeakReference> obj in m_activeUIDS ) 
+			foreach ( KeyValuePair<string,WeakReference> entry in m_activeUIDS ) 
 			{
 				// if our object has expired (i.e, it has been garbage collected already) remove it automatically.
-				if ( obj.Value == null || obj.Value.IsAlive == false )
+				if ( entry.Value == null || entry.Value.IsAlive == false )
 				{
-					expiredUIDS.Add( obj.Key );
+					expiredUIDS.Add( entry.Key );
 				}
 			}
 			foreach ( string key in expiredUIDS )
