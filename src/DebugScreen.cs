@@ -148,8 +148,8 @@ public class DebugScreen : MonoBehaviour {
 		foreach ( KeyValuePair<string, object> item in debug)
 		{
 			// Each value must convert to float, or Convert throws.
-			float dta1=Convert.ToSingle(item.Value);
-			GUILayout.Label(item.Key + ": "   + dta1.ToString("F2"  )  + "  |||    (" + item.Value.ToString() + ")" , new GUILayoutOption[0]);
+			float value=Convert.ToSingle(item.Value);
+			GUILayout.Label(item.Key + ": "   + value.ToString("F2"  )  + "  |||    (" + item.Value.ToString() + ")" , new GUILayoutOption[0]);
 		}
 		
 		GUILayout.EndArea();

@@ -25,7 +25,7 @@ public class MouseLook1 : MonoBehaviour {
 		
         bool mouse1 = true;
         public bool return1;
-        float t1=0;
+        float recentreCountdown=0;
         public int ret=0;
         void Update ()
         {
@@ -35,13 +35,13 @@ public class MouseLook1 : MonoBehaviour {
 		if (Application.platform != RuntimePlatform.Android){
         
 		
-		// With no mouse movement and the right button up, the countdown t1 runs down by one per
+		// With no mouse movement and the right button up, recentreCountdown runs down by one per
 		// frame, but only when ret is 0.
 		if (Input.GetAxis("Mouse X")==0 && Input.GetAxis("Mouse Y")==0 && !Input.GetMouseButton(1))
             {
 			
 			if (ret==0){
-			t1--;}
+			recentreCountdown--;}
 			}
 			
         else if (Input.GetMouseButton(1))
@@ -52,7 +52,7 @@ public class MouseLook1 : MonoBehaviour {
 			
 			// Holding the right button resets the countdown, so the view stays where the mouse
 			// left it for about 242 idle frames before it recentres.
-			t1=242;
+			recentreCountdown=242;
 			
 			mouse1=true;
             rotationX1 += Input.GetAxis("Mouse X") * sensitivityX;
@@ -65,7 +65,7 @@ public class MouseLook1 : MonoBehaviour {
 		{
 		
 		mouse1=false;
-		t1=10f;
+		recentreCountdown=10f;
 		
 		rotationX+= 15;
 		rotationX = Mathf.Clamp (rotationX, minimumX, maximumX);
@@ -74,17 +74,17 @@ public class MouseLook1 : MonoBehaviour {
 			
 			// Recentring happens when the countdown runs out, either after a mouse look when
 			// return1 is set or after a look-back.
-			if (t1<1 && mouse1==byMouse && return1)
+			if (recentreCountdown<1 && mouse1==byMouse && return1)
 			{
-			t1=0;
+			recentreCountdown=0;
 			
 			rotationX1 = 0;
             rotationY1 = 0;
 			}
 			
-			if (t1<1 && mouse1!=byMouse)
+			if (recentreCountdown<1 && mouse1!=byMouse)
 			{
-			t1=0;
+			recentreCountdown=0;
 			
 			rotationX1 = 0;
             rotationY1 = 0;

@@ -53,7 +53,7 @@ public class MultiLoader : MonoBehaviour
 
 	float pong1 = 0f; 
 	float d_pong1 = 1f; 
-	float run1 = 0f; 
+	float sweep = 0f; 
 	bool DisplayHiscores = false;
 	bool DisplayHiscores_show = false;
 	public bool DisplayHiscoresExt = false;  
@@ -146,7 +146,7 @@ public class MultiLoader : MonoBehaviour
 	}
 	/// <summary>
 	/// Drives the GUI animations. pong1 moves between about 0.2 and 1 at one unit per second and is
-	/// used as a pulsing alpha. run1 climbs from 0 to 20 in one second, then wraps, so a sweep
+	/// used as a pulsing alpha. sweep climbs from 0 to 20 in one second, then wraps, so a sweep
 	/// crosses the marker rows once a second.
 	/// </summary>
 	void Update() 
@@ -156,8 +156,8 @@ public class MultiLoader : MonoBehaviour
 		if (pong1 < 0.2f) { d_pong1 = 1.0f; }
 		if (pong1 > 1) { d_pong1 = -1.0f; }
 
-		run1 += 20* Time.deltaTime;
-		if (run1 > 20) { run1 = 0f; }
+		sweep += 20* Time.deltaTime;
+		if (sweep > 20) { sweep = 0f; }
 	}
 	
     void StartUpload()
@@ -789,7 +789,7 @@ public void UploadVote()
 
 			for (int i = 0; i < Playertotalvotes; i++)
 			{
-				// The last icon pulses with pong1 and the rest are dimmed to 0.4 alpha. The run1
+				// The last icon pulses with pong1 and the rest are dimmed to 0.4 alpha. The sweep
 				// sweep then lights one icon fully. The colour is reset after each box so later
 				// GUI is not tinted.
 				if (i == Playertotalvotes - 1)
@@ -800,7 +800,7 @@ public void UploadVote()
 					GUI.color = new Color(1.0f, 1.0f, 1.0f, 0.4f);
 				}
 
-				if (Mathf.RoundToInt(run1) == i)
+				if (Mathf.RoundToInt(sweep) == i)
 				{
 					GUI.color = new Color(1.0f, 1.0f, 1.0f, 1.0f);
 				}
@@ -830,7 +830,7 @@ public void UploadVote()
 					GUI.color = new Color(1.0f, 1.0f, 1.0f, 0.4f);
 				}
 
-				if (Mathf.RoundToInt(run1) == i)
+				if (Mathf.RoundToInt(sweep) == i)
 				{
 					GUI.color = new Color(1.0f, 1.0f, 1.0f, 1.0f);
 				}
@@ -857,7 +857,7 @@ public void UploadVote()
 					GUI.color = new Color(1.0f, 1.0f, 1.0f, 0.4f);
 				}
 
-				if (Mathf.RoundToInt(run1) == i)
+				if (Mathf.RoundToInt(sweep) == i)
 				{
 					GUI.color = new Color(1.0f, 1.0f, 1.0f, 1.0f);
 				}
@@ -885,7 +885,7 @@ public void UploadVote()
 					GUI.color = new Color(1.0f, 1.0f, 1.0f, 0.4f);
 				}
 
-				if (Mathf.RoundToInt(run1) == i)
+				if (Mathf.RoundToInt(sweep) == i)
 				{
 					GUI.color = new Color(1.0f, 1.0f, 1.0f, 1.0f);
 				}

@@ -29,11 +29,11 @@ public class QualitySetup : MonoBehaviour
 
     void SetupTerrains(int level)
     {
-            float px=0;
-            float gr_do=0;
-            float gr_de=0;
-            float tr_d=0;
-            float tr_fl=0;
+            float pixelError=0;
+            float grassDistance=0;
+            float grassDensity=0;
+            float billboardDistance=0;
+            float crossFadeLength=0;
             int sp=0;
            
             // Higher levels lower the heightmap pixel error and push grass and tree detail further
@@ -42,38 +42,38 @@ public class QualitySetup : MonoBehaviour
             switch (level)
             {
                 case 0:
-                    px = 150;
-                    gr_do = 15f;
-                    gr_de = 0.2f;
-                    tr_d = 35;
-                    tr_fl = 2;
+                    pixelError = 150;
+                    grassDistance = 15f;
+                    grassDensity = 0.2f;
+                    billboardDistance = 35;
+                    crossFadeLength = 2;
                     sp = 16;
                 break;
 
                 case 1:                           
-                    px = 120;
-                    gr_do = 25f;
-                    gr_de = 0.4f;
-                    tr_d = 55;
-                    tr_fl = 3;
+                    pixelError = 120;
+                    grassDistance = 25f;
+                    grassDensity = 0.4f;
+                    billboardDistance = 55;
+                    crossFadeLength = 3;
                     sp = 8;
                 break;
 
                 case 2:
-                    px = 85;
-                    gr_do = 40f;
-                    gr_de = 0.5f;
-                    tr_d = 85;
-                    tr_fl = 5;	
+                    pixelError = 85;
+                    grassDistance = 40f;
+                    grassDensity = 0.5f;
+                    billboardDistance = 85;
+                    crossFadeLength = 5;	
                     sp = 8;
                 break;
 
                 case 3:	
-                    px = 55;
-                    gr_do = 55f;
-                    gr_de = 0.7f;
-                    tr_d = 100;
-                    tr_fl = 10;		
+                    pixelError = 55;
+                    grassDistance = 55f;
+                    grassDensity = 0.7f;
+                    billboardDistance = 100;
+                    crossFadeLength = 10;		
                     sp = 8;
                 break;
             }
@@ -81,11 +81,11 @@ public class QualitySetup : MonoBehaviour
             Terrain[] terrains = (FindObjectsOfType(typeof(Terrain)) as Terrain[]);
 	        foreach (Terrain terrain in terrains)
 	        {
-		        terrain.heightmapPixelError = px;
-		        terrain.detailObjectDistance = gr_do;
-		        terrain.detailObjectDensity = gr_de;
-		        terrain.treeBillboardDistance = tr_d;
-		        terrain.treeCrossFadeLength = tr_fl;
+		        terrain.heightmapPixelError = pixelError;
+		        terrain.detailObjectDistance = grassDistance;
+		        terrain.detailObjectDensity = grassDensity;
+		        terrain.treeBillboardDistance = billboardDistance;
+		        terrain.treeCrossFadeLength = crossFadeLength;
 	        }
     }
 }

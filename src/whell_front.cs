@@ -13,7 +13,7 @@ public class whell_front : MonoBehaviour {
 	public AudioContainer[] asource;
 	public AreaDetector aDetector; 
 	float WH_vel;
-	int pl;
+	int playingLayer;
 	
 	
 	public bool groundOnly;
@@ -53,13 +53,13 @@ public class whell_front : MonoBehaviour {
 			
 			WH_vel = m_wheelBody.angularVelocity.magnitude;
 			
-			// pl stays -1 when the spin is below every threshold, so all layers fade out.
-			pl = -1;
+			// playingLayer stays -1 when the spin is below every threshold, so all layers fade out.
+			playingLayer = -1;
 			
 			for(int i = 0; i < asource.Length; i++){
 				
 				if(WH_vel > asource[i].playVelocity){
-					pl = i;
+					playingLayer = i;
 				}
 			}
 			
@@ -76,14 +76,14 @@ public class whell_front : MonoBehaviour {
 				if(detach > detachTrhld){
 					mute = Mathf.MoveTowards(mute,0F,(15.55f)*Time.deltaTime);
 				} else {
-					// Unmuting speeds up with higher layers, since pl + 1 multiplies the rate.
-					mute = Mathf.MoveTowards(mute,1F,(25.55f)*Time.deltaTime*(pl+1));
+					// Unmuting speeds up with higher layers, since playingLayer + 1 multiplies the rate.
+					mute = Mathf.MoveTowards(mute,1F,(25.55f)*Time.deltaTime*(playingLayer+1));
 				}
 			}
 			
 			for(int i = 0; i < asource.Length; i++){
 				
-				if(pl == i){
+				if(playingLayer == i){
 					asource[i].volume = Mathf.MoveTowards(asource[i].volume,1f,(0.55f)*Time.deltaTime*blendSpeed1);
 				} else {
 					asource[i].volume = Mathf.MoveTowards(asource[i].volume,0f,(0.55f)*Time.deltaTime*blendSpeed2);
