@@ -5,7 +5,7 @@ using System.Runtime.InteropServices;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Job 14: the exercise-bike bridge (config "On", native plugin, the bike's reply) and the phone's commands.</summary>
+/// <summary>The exercise-bike bridge (config "On", native plugin, the bike's reply) and the phone's commands.</summary>
 public class BridgeTests
 {
 	const string On = "<config><BikeConnection value=\"On\"/><ShowMenu value=\"Yes\"/></config>";

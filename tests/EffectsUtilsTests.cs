@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Jobs 15 to 19 and 21: debug overlay, quality and LOD, sound, environment, camera behaviours, gamepad.
+// Debug overlay, quality and LOD, sound, environment, camera behaviours, gamepad.
 public class EffectsUtilsTests
 {
 	static void Key(KeyCode key) { Host.Press(key); Host.RunFrames(1); Host.Release(key); }

@@ -9,7 +9,7 @@ using System.Threading.Tasks;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs 12 (finish, results and ride sharing) and 13 (scoring zones and stunts).</summary>
+/// <summary>Finish, results and ride sharing; scoring zones and stunts.</summary>
 public class FinishShareTests : IDisposable
 {
 	readonly ReplayServer server = new ReplayServer();

@@ -5,7 +5,7 @@ using System.Runtime.Serialization.Formatters.Binary;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs 9 (ghost recording and playback) and 11 (replay).</summary>
+/// <summary>Ghost recording and playback, and replay.</summary>
 public class GhostReplayTests
 {
 	static string Saved { get { return Path.Combine(Game.DataPath, "Saves/SavedData.dat"); } }

@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Jobs 4, 5, 6 and 8: riding, crash and recovery, respawn, camera modes.
+// Riding, crash and recovery, respawn, camera modes.
 public class RideTests
 {
 	// Starts the game (with a headset plugged in, the level loads again) and clicks Play with the menu cursor on it.

@@ -2,7 +2,7 @@ using System.Reflection;
 using UnityEngine;
 using Xunit;
 
-// Jobs 10 (ride HUD and settings menu) and 20 (headset and Hydra options).
+// Ride HUD and settings menu, headset and Hydra options.
 public class SettingsTests
 {
 	static void Click(params string[] texts)
@@ -62,7 +62,7 @@ public class SettingsTests
 		Game.AssertNoExceptions();
 	}
 
-	// The gap 2 for the first two rows: each toggle writes 1 or 2 and the next start reads it back.
+	// The first two rows: each toggle writes 1 or 2 and the next start reads it back.
 	[Theory]
 	[InlineData("DynamicObjectsOFF", "DynamicObjectsON")]
 	[InlineData("TutorialOFF", "TutorialON")]
@@ -112,7 +112,7 @@ public class SettingsTests
 		Game.AssertNoExceptions();
 	}
 
-	// Gap 1: StoreObjects keeps the boxes where they lie for the next start; ResetObjects drops that.
+	// StoreObjects keeps the boxes where they lie for the next start; ResetObjects drops that.
 	[Fact]
 	public void StoredBoxesComeBackUntilReset()
 	{

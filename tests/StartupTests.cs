@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs 1 (start-up) and 22 (logo intro).</summary>
+/// <summary>Start-up and logo intro.</summary>
 public class StartupTests
 {
 	[Fact]

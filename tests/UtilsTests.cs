@@ -4,7 +4,7 @@ using Shared.Utils;
 using UnityEngine;
 using Xunit;
 
-// Job 24: the shared utilities (Events, UIDCreator, Log, Utils.Clamp, UIComponent) and their rules.
+// The shared utilities (Events, UIDCreator, Log, Utils.Clamp, UIComponent) and their rules.
 public class UtilsTests
 {
 	class Ping : GameEvent { }
