@@ -627,7 +627,7 @@ public void UploadVote()
 
 
 			// The level is (score + 1000) / 1500, kept fractional. A score of 10000 gives 7.33.
-			float Player_Level = (float)(scorex1 + 1000) / 1500f;
+			float Player_Level = (scorex1 + 1000) / 1500f;
 				if (Player_Level > current_Player_level)
 				{
 					// The reward uses the fractional gap. Going from level 1 to 7.33 adds 25.33
