@@ -43,7 +43,7 @@ public class FinishShareTests : IDisposable
 	static void ClickUntil(string text, Func<bool> done)
 	{
 		Host.Click(text);
-		for (int i = 0; i < 2000 && !done(); i++) { Host.RunFrames(1); Thread.Sleep(1); }
+		for (int i = 0; i < 2000 && !done(); i++) { Host.RunFrames(1); Thread.Sleep(5); }
 		Assert.True(done(), "no answer after " + text);
 		Host.RunFrames(3);
 	}
@@ -74,8 +74,9 @@ public class FinishShareTests : IDisposable
 		Assert.Contains("CrazyBike", Host.GuiTexts);
 		Host.Click("Vote for Player 1");
 		Host.Click("Player 1 is INSANE!");
-		for (int i = 0; i < 20; i++) { Host.RunFrames(1); Thread.Sleep(5); }
+		// The votes go up in the background: look again until the server has counted both.
 		FindPlayers();
+		for (int i = 0; i < 100 && PlayerPrefs.GetInt("Player1_votes") + PlayerPrefs.GetInt("Player1_insane") < 2; i++) { Thread.Sleep(20); Finish(300); FindPlayers(); }
 		Assert.Equal(1, PlayerPrefs.GetInt("Player1_votes"));
 		Assert.Equal(1, PlayerPrefs.GetInt("Player1_insane"));
 		Game.AssertNoExceptions();
